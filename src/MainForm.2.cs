@@ -1,0 +1,965 @@
+using System;
+using System.Data;
+using System.Text;
+using System.Windows.Forms;
+using System.IO.Ports;
+using System.Resources;
+
+namespace DM550_NOLCD
+{
+    public partial class MainForm : Form
+    {
+        //判断亚音代码是否合法
+        public bool CheckSubaudio(string s)
+        {
+            if (s == "无" || s == "無" || s == "None")
+            {
+                return true;
+            }
+
+            if (s[0] != 'D')
+            {
+                if (s.Length < 2)
+                {
+                    return false;
+                }
+                if (s.Length == 2)
+                {
+                    if ((s[0] < '6' || s[0] > '9') || (s[1] < '0' || s[1] > '9'))
+                        return false;
+                }
+                if (s.Length == 3)
+                {
+                    if ((s[2] == '.') && ((s[0] < '6' || s[0] > '9') || (s[1] < '0' || s[1] > '9')))
+                        return false;
+                    if ((s[2] != '.') && ((s[0] < '0' || s[0] > '2') || (s[1] < '0' || s[1] > '9') || (s[2] < '0' || s[2] > '9')))
+                        return false;
+                }
+
+                if (s.Length == 4)
+                {
+                    // At length 4 the dot must be third ("67.5") or fourth ("123.").
+                    if ((s[2] != '.') && (s[3] != '.'))
+                        return false;
+                    if ((s[2] == '.') && ((s[0] < '6' || s[0] > '9') || (s[1] < '0' || s[1] > '9') || (s[3] < '0' || s[3] > '9')))
+                        return false;
+                    if ((s[3] == '.') && ((s[0] < '0' || s[0] > '2') || (s[1] < '0' || s[1] > '9') || (s[2] < '0' || s[2] > '9')))
+                        return false;
+                }
+
+                if (s.Length == 5)
+                {
+                    if (s[3] != '.')
+                        return false;
+                    if ((s[0] < '0' || s[0] > '2') || (s[1] < '0' || s[1] > '9') || (s[2] < '0' || s[2] > '9') || (s[4] < '0' || s[4] > '9'))
+                        return false;
+                }
+
+                if (s.Length > 5)
+                {
+                    return false;
+                }
+                return true;
+            }
+            else
+            {
+                // Only the first five characters of a DCS code are checked.
+                if (s.Length < 5)
+                {
+                    return false;
+                }
+                if (((s[4] != 'N') && (s[4] != 'I')) || (s[1] < '0' || s[1] > '7' || s[2] < '0' || s[2] > '7' || s[3] < '0' || s[3] > '7'))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        //信道编辑控件位置控制
+        public void PositionControl()
+        {
+            // The editor sits on the selected row: the row offset from the top visible row times
+            // the 23-pixel row height, plus a header offset that is 4 pixels smaller on Windows
+            // XP. With Channelno 10 and Topchannelno 7, y = 24 + 3 * 23 = 93.
+            int tmp = Channelno - Topchannelno;
+            int tmp1 = 0;
+
+            switch (GetOS.OSstm)
+            {
+                case "WindowsXP":
+                    {
+                        tmp1 = 20;
+                        break;
+                    }
+                default:
+                    {
+                        tmp1 = 24;
+                        break;
+                    }
+
+            }
+
+            // Each left edge is the previous left plus its width (51 + 90 = 141, 141 + 60 = 201,
+            // and so on), so these values must follow the list's column widths.
+            txtRxFreq.SetBounds(51, tmp1 + tmp * 23, 90, 24);
+            cboxRxSub.SetBounds(141, tmp1 + tmp * 23, 60, 23);
+            txtTxFreq.SetBounds(201, tmp1 + tmp * 23, 90, 24);
+            cboxTxSub.SetBounds(291, tmp1 + tmp * 23, 60, 23);
+            cboxPower.SetBounds(351, tmp1 + tmp * 23, 50, 23);
+            cboxBand.SetBounds(401, tmp1 + tmp * 23, 50, 23);
+            cboxScan.SetBounds(451, tmp1 + tmp * 23, 50, 23);
+            cboxTXPriority.SetBounds(501, tmp1 + tmp * 23, 80, 23);
+            cboxScramble.SetBounds(581, tmp1 + tmp * 23, 50, 23);
+            cboxTailTone.SetBounds(631, tmp1 + tmp * 23, 50, 23);
+            cboxTOT.SetBounds(681, tmp1 + tmp * 23, 50, 23);
+            cboxCTDCSelet.SetBounds(731, tmp1 + tmp * 23, 80, 23);
+            textMuteCode.SetBounds(811, tmp1 + tmp * 23, 110, 24);
+            textCHName.SetBounds(921, tmp1 + tmp * 23, 112, 24);
+            cboxAMFM.SetBounds(1033, tmp1 + tmp * 23, 50, 23);
+        }
+
+        public void PositionZoneControl()
+        {
+            // The same row arithmetic as PositionControl, with this list's own header offset.
+            int tmp = ListZoneno - TopListZoneno;
+            int tmp1 = 0;
+
+            switch (GetOS.OSstm)
+            {
+                case "WindowsXP":
+                    {
+                        tmp1 = 45;
+                        break;
+                    }
+                default:
+                    {
+                        tmp1 = 49;
+                        break;
+                    }
+
+            }
+            textZoneName.SetBounds(96, tmp1 + tmp * 23, 161, 24);
+        }
+
+        public void PositionFMControl()
+        {
+            int tmp = ListFMCHno - TopListFMCHno;
+            int tmp1 = 0;
+
+            switch (GetOS.OSstm)
+            {
+                case "WindowsXP":
+                    {
+                        tmp1 = 46;
+                        break;
+                    }
+                default: 
+                    {
+                        tmp1 = 50;
+                        break;
+                    }
+
+            }
+            numFMFreq.SetBounds(131, tmp1 + tmp * 23, 120, 23);
+            numSWFreq.SetBounds(251, tmp1 + tmp * 23, 120, 23);
+            numMWFreq.SetBounds(371, tmp1 + tmp * 23, 120, 23);
+            numLWFreq.SetBounds(491, tmp1 + tmp * 23, 120, 23);
+        }
+
+        public void PositionDTMFControl()
+        {
+            int tmp = ListDTMFno - TopListDTMFno;
+            int tmp1 = 0;
+
+            switch (GetOS.OSstm)
+            {
+                case "WindowsXP":
+                    {
+                        tmp1 = 44;
+                        break;
+                    }
+                default:
+                    {
+                        tmp1 = 48;
+                        break;
+                    }
+
+            }
+            txtDTMFCode.SetBounds(286, tmp1 + tmp * 23, 339, 24);
+        }
+
+        public void PositionTimeControl()
+        {
+            int tmp = ListTimeno - TopListTimeno;
+            int tmp1 = 0;
+
+            switch (GetOS.OSstm)
+            {
+                case "WindowsXP":
+                    {
+                        tmp1 = 40;
+                        break;
+                    }
+                default:
+                    {
+                        tmp1 = 44;
+                        break;
+                    }
+
+            }
+
+            numTYear.SetBounds(55, tmp1 + tmp * 23, 40, 23);
+            numTMonth.SetBounds(90, tmp1 + tmp * 23, 40, 23);
+            numTDay.SetBounds(125, tmp1 + tmp * 23, 40, 23);
+            numTHour.SetBounds(160, tmp1 + tmp * 23, 40, 23);
+            numTMin.SetBounds(195, tmp1 + tmp * 23, 40, 23);
+            txtTime.SetBounds(231, tmp1 + tmp * 23, 262, 24);
+        }
+
+        //亚音转换成显示格式
+        public string SubaudioToList(string s)
+        {
+            string temp;
+            if (s[0] == 'D')
+            {
+                temp = s;
+                return temp;
+            }
+
+            if (s.Length == 2)
+            {
+                temp = s + ".0";
+                return temp;
+            }
+            if (s.Length == 3)
+            {
+                if (s[2] == '.')
+                {
+                    temp = s + "0";
+                    return temp;
+                }
+                temp = s + ".0";
+                return temp;
+            }
+            if (s.Length == 4)
+            {
+                if (s[3] == '.')        //xxx.       s[3] == '.'
+                {
+                    temp = s + "0";         //xxx.0
+                    return temp;
+                }
+
+                temp = s;
+                return temp;
+            }
+            temp = s;
+            return temp;
+        }
+
+        //把亚音存成数据格式
+        public int SaveSubaudio(string Subaudio,bool encodeflag)
+        {
+            int subaudio = 0;
+            try
+            {
+                if (Subaudio[0] != 'D')     //判断是亚音 连续亚音
+                {
+                    // A CTCSS tone is stored in tenths of a hertz with the dot removed: "67.0"
+                    // becomes 670 = 0x29E, stored as 0x129E. The high nibble marks the kind: 0x1
+                    // tone, 0x2 normal DCS, 0x3 inverted DCS. SetSubaudio reads the same layout
+                    // back.
+                    subaudio = Convert.ToInt32(Subaudio.Replace(".", ""));
+                    subaudio &= 0x0fff;
+                    subaudio |= 0x1000;
+                }
+                else
+                {
+                    // A DCS code is 'D', three octal digits and N or I, and the digits pack as
+                    // base 8 into at most 9 bits. "D023N" gives 0*64 + 2*8 + 3 = 19 = 0x013,
+                    // stored as 0x2013; "D023I" gives 0x3013.
+                    subaudio = (((byte)Subaudio[1] - 48) << 6) + (((byte)Subaudio[2] - 48) << 3) + ((byte)Subaudio[3] - 48);
+                    subaudio &= 0x0fff;
+                    if (Subaudio[4] == 'I')
+                        subaudio |= 0x3000;
+                    else
+                        subaudio |= 0x2000;
+                }
+            }
+            catch (Exception)
+            {
+                // Any failed parse or index gives 0, which SetSubaudio shows as no tone.
+                subaudio = 0;
+            }
+            return subaudio;
+        }
+
+        //把读取数据转换成亚音代码或亚音频率
+        public string SetSubaudio(byte[] Subaudio)
+        {
+            string s = "";
+            int subaudio = 0;
+            // Subaudio[0] holds the kind in its high nibble and the top 4 bits of a 12-bit value
+            // in its low nibble; Subaudio[1] holds the low 8 bits. {0x12, 0x9E} gives 0x29E = 670
+            // and shows "67.0".
+            subaudio = Subaudio[0] & 0x0f;
+            subaudio = subaudio << 8;
+            subaudio = subaudio + Subaudio[1];
+            if ((Subaudio[0] & 0xf0) == 0x10)
+            {
+                s = (subaudio / 10).ToString() + "." + (subaudio % 10).ToString();
+            }
+
+            else if ((Subaudio[0] & 0xf0) == 0x20)
+            {
+                // For DCS the 12-bit value is used as an index into DCS_NO, not shown as a number.
+                s = (DCS_NO[subaudio] + "N");
+            }
+
+            else if ((Subaudio[0] & 0x30) == 0x30)
+            {
+                s = (DCS_NO[subaudio] + "I");
+            }
+
+            else
+            {
+                if (flgLanguage == 0)
+                    s = "无";
+                else if (flgLanguage == 1)
+                    s = "無";
+                else
+                    s = "None";
+            }
+
+            return s;
+        }
+
+        //信道参数数据转换成显示到列表信道
+        public void SetChInfo(int chno)
+        {
+            int temp = 0;
+            byte[] bcs = new byte[2];
+            // Each channel is a 48-byte record, and byte 2 equal to 0x01 marks it as in use. Any
+            // other value blanks the row.
+            if (bufAll[chno * 48 + 2] != 0x01)
+            {
+                ClearCHRow(chno);
+            }
+            else
+            {
+                //Rx Freq
+                temp = bufAll[chno * 48 + 9];
+                temp = temp << 8;
+                temp = temp + bufAll[chno * 48 + 8];
+                temp = temp << 8;
+                temp = temp + bufAll[chno * 48 + 7];
+                temp = temp << 8;
+                temp = temp + bufAll[chno * 48 + 6];
+                listChannel.Items[chno].SubItems[2].Text = (temp / 100000).ToString() + "." + (temp % 100000).ToString("00000");
+                //Tx Freq
+                temp = bufAll[chno * 48 + 13];
+                temp = temp << 8;
+                temp = temp + bufAll[chno * 48 + 12];
+                temp = temp << 8;
+                temp = temp + bufAll[chno * 48 + 11];
+                temp = temp << 8;
+                temp = temp + bufAll[chno * 48 + 10];
+                listChannel.Items[chno].SubItems[4].Text = (temp / 100000).ToString() + "." + (temp % 100000).ToString("00000");
+                //Rx CTCSS/DQS
+                bcs[0] = bufAll[chno * 48 + 5];
+                bcs[1] = bufAll[chno * 48 + 4];
+                listChannel.Items[chno].SubItems[3].Text = SetSubaudio(bcs);
+                //Tx CTCSS/DQS
+                bcs[0] = bufAll[chno * 48 + 15];
+                bcs[1] = bufAll[chno * 48 + 14];
+                listChannel.Items[chno].SubItems[5].Text = SetSubaudio(bcs);
+                //Power
+                temp = bufAll[chno * 48 + 16];
+                // Each field byte is used directly as an item index, so the item order of every
+                // combo box must match the radio's encoding, and a value past the last item
+                // throws.
+                listChannel.Items[chno].SubItems[6].Text = cboxPower.Items[temp].ToString();
+                //Bandwidth
+                listChannel.Items[chno].SubItems[7].Text = cboxBand.Items[(int)bufAll[chno * 48 + 3]].ToString();
+                //SCAN
+                temp = (bufAll[chno * 48 + 19] >> 7) & 0x01;
+                listChannel.Items[chno].SubItems[8].Text = cboxScan.Items[temp].ToString();
+                //TX PRIOR
+                listChannel.Items[chno].SubItems[9].Text = cboxTXPriority.Items[(int)(bufAll[chno * 48 + 17])].ToString();
+                //Scramble
+                listChannel.Items[chno].SubItems[10].Text = cboxScramble.Items[(int)(bufAll[chno * 48 + 19] & 0x0f)].ToString();
+                //Tail Tone
+                listChannel.Items[chno].SubItems[11].Text = cboxTailTone.Items[(int)((bufAll[chno * 48 + 19] >> 4) & 0x07)].ToString();
+                //TOT  
+                listChannel.Items[chno].SubItems[12].Text = cboxTOT.Items[(int)(bufAll[chno * 48 + 18] & 0x1f)].ToString();
+                //CTCSS/DCS Select
+                listChannel.Items[chno].SubItems[13].Text = cboxCTDCSelet.Items[(int)((bufAll[chno * 48 + 18] >> 5) & 0x07)].ToString();
+                //Mute Code
+                String strmutecode = "";
+                // The mute code is three little-endian 32-bit words at offsets 20 to 31. Each
+                // becomes 8 hex digits, giving 24 characters; a word with its top bit set still
+                // formats as 8 digits.
+                temp = bufAll[chno * 48 + 23];
+                temp = temp << 8;
+                temp += bufAll[chno * 48 + 22];
+                temp = temp << 8;
+                temp += bufAll[chno * 48 + 21];
+                temp = temp << 8;
+                temp += bufAll[chno * 48 + 20];
+                strmutecode = temp.ToString("X8");
+                temp = bufAll[chno * 48 + 27];
+                temp = temp << 8;
+                temp += bufAll[chno * 48 + 26];
+                temp = temp << 8;
+                temp += bufAll[chno * 48 + 25];
+                temp = temp << 8;
+                temp += bufAll[chno * 48 + 24];
+                strmutecode += temp.ToString("X8");
+                temp = bufAll[chno * 48 + 31];
+                temp = temp << 8;
+                temp += bufAll[chno * 48 + 30];
+                temp = temp << 8;
+                temp += bufAll[chno * 48 + 29];
+                temp = temp << 8;
+                temp += bufAll[chno * 48 + 28];
+                strmutecode += temp.ToString("X8");
+                listChannel.Items[chno].SubItems[14].Text = strmutecode;
+                //CH Name GBK转utf8显示
+                byte[] b0 = CopyArrayToString(bufAll, chno * 48 + 32, 16);
+                b0 = System.Text.Encoding.Convert(gbk, utf8, b0);
+                string sChannelName = utf8.GetString(b0);
+                sChannelName = sChannelName.Replace("\0", "");
+                listChannel.Items[chno].SubItems[15].Text = sChannelName;
+                // Byte 0 selects AM or FM, and any value above 1 falls back to the first item.
+                if (bufAll[chno * 48] > 1)
+                    temp = 0;
+                else
+                    temp = bufAll[chno * 48];
+                listChannel.Items[chno].SubItems[16].Text = cboxAMFM.Items[temp].ToString();
+            }
+            SetSelectList();
+            ResetSelectedList();
+        }
+
+        //所有有效控件隐藏并清空数据
+        public void HideControl()
+        {
+            //信道控件
+            txtRxFreq.Visible = false;
+            txtRxFreq.Text = "";
+            cboxRxSub.Visible = false;
+            cboxRxSub.SelectedIndex = 0;
+            txtTxFreq.Visible = false;
+            txtTxFreq.Text = "";
+            cboxTxSub.Visible = false;
+            cboxTxSub.SelectedIndex = 0;
+            cboxPower.Visible = false;
+            cboxPower.SelectedIndex = 0;
+            cboxBand.Visible = false;
+            cboxBand.SelectedIndex = 0;
+            cboxScan.Visible = false;
+            cboxScan.SelectedIndex = 0;
+            cboxTXPriority.Visible = false;
+            cboxTXPriority.SelectedIndex = 0;
+            cboxScramble.Visible = false;
+            cboxScramble.SelectedIndex = 0;
+            cboxTailTone.Visible = false;
+            cboxTailTone.SelectedIndex = 0;
+            cboxTOT.Visible = false;
+            cboxTOT.SelectedIndex = 0;
+            cboxCTDCSelet.Visible = false;
+            cboxCTDCSelet.SelectedIndex = 0;
+            textMuteCode.Visible = false;
+            textMuteCode.Text = "";
+            textCHName.Visible = false;
+            textCHName.Text = "";
+            cboxAMFM.Visible = false;
+            cboxAMFM.SelectedIndex = 0;
+
+            //区域控件
+            textZoneName.Visible = false;
+            textZoneName.Text = "";
+
+            //DTMF控件
+            txtDTMFCode.Visible = false;
+            txtDTMFCode.Text = "";
+
+            //收音机控件
+            numFMFreq.Visible = false;
+            numSWFreq.Visible = false;
+            numMWFreq.Visible = false;
+            numLWFreq.Visible = false;
+
+            //时间方案控件
+            numTYear.Visible = false;
+            numTMonth.Visible = false;
+            numTDay.Visible = false;
+            numTHour.Visible = false;
+            numTMin.Visible = false;
+            txtTime.Visible = false;
+            txtTime.Text = "";
+        }
+
+        public void ClearCHRow(int channo)
+        {
+            // Clears subitems 2 to 15; subitem 16, the AM/FM column, is not touched.
+            for (int i = 2; i < 16; i++)
+                listChannel.Items[channo].SubItems[i].Text = "";
+        }
+
+        public void InitZoneList()
+        {
+            // Marks all 256 zones x 200 slots as empty with 0xFFFF, then selects the first row of
+            // each of the three zone lists.
+            for (int i = 0; i < 256; i++)
+            {
+                for (int j = 0; j < 200; j++)
+                    bufZoneListRight[i, j] = 0xffff;
+            }
+            listZone.SelectedIndices.Clear();
+            listZone.SelectedIndices.Add(0);
+            numSelectZoneList = 0;
+            listZone.Items[numSelectZoneList].EnsureVisible();
+            ListZoneChecked.SelectedIndices.Clear();
+            ListZoneChecked.SelectedIndices.Add(0);
+            numSelectedZoneCH = 0;
+            ListZoneChecked.Items[numSelectedZoneCH].EnsureVisible();
+            ListZoneUnChecked.SelectedIndices.Clear();
+            ListZoneUnChecked.SelectedIndices.Add(0);
+            numSelectZoneCH = 0;
+            ListZoneUnChecked.Items[numSelectZoneCH].EnsureVisible();
+        }
+
+        //读取所有数据到显示界面
+        public void DataToPanel(bool flag)
+        {
+            byte[] bufcfg = new byte[4096];
+            byte[] bufFm = new byte[1024];
+            int temp = 0;
+
+            // Runs first so the zone slots and list selections start from a known state before the
+            // zone image is decoded.
+            InitZoneList();
+
+            if (flag)
+            {
+                for (int i = 0; i < 4096; i++)
+                    bufcfg[i] = bufCFG[i];
+
+                // 265 bytes covers the mode bytes and four 32-entry tables of 16-bit presets: 9 +
+                // 4 * 64 = 265.
+                for (int i = 0; i < 265; i++)
+                    bufFm[i] = bufFM[i];
+
+                for (int i = 0; i < 128; i++)
+                    SetTimeWorkInfo(i);
+                for (int i = 0; i < 1024; i++)
+                    SetChInfo(i);
+                for (int i = 0; i < 256; i++)
+                {
+                    byte[] b0 = CopyArrayToString(bufZone, i * 512 + 4,16);
+                    b0 = System.Text.Encoding.Convert(gbk, utf8, b0);
+                    string s = utf8.GetString(b0);
+                    s = s.Replace("\0", "");
+                    listZone.Items[i].SubItems[2].Text = s;
+                }
+            }
+            else
+            {
+                // Filling the zone image with 0xFF makes every zone channel slot decode to 0xFFFF
+                // below, the same value InitZoneList uses for an empty slot.
+                for (int i = 0; i < bufZone.Length; i++)
+                    bufZone[i] = 0xff;
+                for (int i = 0; i < bufClear.Length; i++)
+                    bufClear[i] = 0xff;
+                // The 96 VFO bytes at 1024 in bufCFG are replaced before the SetVFOChInfo calls
+                // below run.
+                for (int i = 0; i < 96; i++)
+                    bufCFG[1024 + i] = bufVFOInit[i];
+
+                // Only bufCFGInit.Length bytes are copied; the rest of the 4096-byte local copy
+                // stays zero.
+                for (int i = 0; i < bufCFGInit.Length; i++)
+                    bufcfg[i] = bufCFGInit[i];
+
+                for (int i = 0; i < bufFMInit.Length; i++)
+                    bufFm[i] = bufFMInit[i];
+
+                for (int i = 0; i < 128; i++)
+                {
+                    ClearSingleTimeWorkList(i);
+                    ClearSingleTimeWork(i);
+                }
+                for (int i = 0; i < 1024; i++)
+                {
+                    ClearCHRow(i);
+                    ClearSingleCH(i);
+                }
+                for (int i = 0; i < 256; i++)
+                {
+                    listZone.Items[i].SubItems[2].Text = ("Zone-" + (i + 1).ToString("000"));
+                }
+            }
+
+            SetVFOChInfo(0);
+            SetVFOChInfo(1);
+
+            // Each zone is 512 bytes: a 16-byte name at offset 4, then 200 little-endian 16-bit
+            // channel entries from offset 20 to 419.
+            for (int i = 0; i < 256; i++)
+            {
+                for (int j = 0; j < 200; j++)
+                {
+                    bufZoneListRight[i, j] = bufZone[i * 512 + 20 + j * 2+1];
+                    bufZoneListRight[i, j] <<= 8;
+                    bufZoneListRight[i, j] += bufZone[i * 512 + 20 + j * 2];
+                }
+            }
+            SetSelectList();
+            ResetSelectedList();
+
+            // The first value that is out of range for its control throws, and every field after
+            // it keeps its previous value; one message is shown for the whole block.
+            try
+            {
+                //读取系统基本设置数据
+                if (bufcfg[16] == 0)
+                    chboxStartPIC.CheckState = CheckState.Unchecked;
+                else
+                    chboxStartPIC.CheckState = CheckState.Checked;
+
+                cboxTProtect.SelectedIndex = bufcfg[17];
+
+                if (bufcfg[19] == 0)
+                    chboxStartBeep.CheckState = CheckState.Unchecked;
+                else
+                    chboxStartBeep.CheckState = CheckState.Checked;
+
+                if (bufcfg[20] == 0)
+                    chboxStartupLab.CheckState = CheckState.Unchecked;
+                else
+                    chboxStartupLab.CheckState = CheckState.Checked;
+
+                temp = bufcfg[22];
+                temp <<= 8;
+                temp += bufcfg[21];
+                // ChangeColor is applied with the same value loaded into numColor.
+                numColor.Value = temp;
+                ChangeColor(temp);
+
+                temp = bufcfg[24];
+                temp <<= 8;
+                temp += bufcfg[23];
+                numStartLine.Value = temp;
+                temp = bufcfg[26];
+                temp <<= 8;
+                temp += bufcfg[25];
+                numStartColume.Value = temp;
+
+                if (bufcfg[27] == 0)
+                    chboxStartPW.CheckState = CheckState.Unchecked;
+                else
+                    chboxStartPW.CheckState = CheckState.Checked;
+                byte[] b0 = CopyArrayToString(bufcfg, 28, 16);
+                b0 = System.Text.Encoding.Convert(gbk, utf8, b0);
+                string s1 = utf8.GetString(b0);
+                s1 = s1.Replace("\0", "");
+                txtStartPW.Text = s1;
+
+                byte[] b1 = CopyArrayToString(bufcfg, 44, 32);
+                b1 = System.Text.Encoding.Convert(gbk, utf8, b1);
+                string s2 = utf8.GetString(b1);
+                s2 = s2.Replace("\0", "");
+                txtStart.Text = s2;
+
+                byte[] b2 = CopyArrayToString(bufcfg, 76, 16);
+                b2 = System.Text.Encoding.Convert(gbk, utf8, b2);
+                string s3 = utf8.GetString(b2);
+                s3 = s3.Replace("\0", "");
+                txtName.Text = s3;
+
+                cboxVoicePrompt.SelectedIndex = bufcfg[92];
+                cboxKeyBeep.SelectedIndex = bufcfg[93];
+
+                cboxKeyLock.SelectedIndex = bufcfg[94];
+                cboxLockTimer.SelectedIndex = bufcfg[95];
+                cboxLEDTimer.SelectedIndex = bufcfg[98];
+                cboxMenuTimer.SelectedIndex = bufcfg[101];
+
+                cboxDW.SelectedIndex = bufcfg[102];
+                cboxTalkaround.SelectedIndex = bufcfg[103];
+                cboxAlarmType.SelectedIndex = bufcfg[104];
+
+                if (bufcfg[105] == 0)
+                    chboxAPO.CheckState = CheckState.Unchecked;     //自动关机
+                else
+                    chboxAPO.CheckState = CheckState.Checked; 
+
+                // The auto power-off time is a 32-bit little-endian count of seconds: 3725 shows
+                // as 1 h, 2 min, 5 s.
+                temp = bufcfg[109];
+                temp <<= 8;
+                temp += bufcfg[108];
+                temp <<= 8;
+                temp += bufcfg[107];
+                temp <<= 8;
+                temp += bufcfg[106];
+                numHour.Value=temp/3600;;
+                numMinute.Value = temp%3600/60;
+                numSecond.Value = temp % 60;
+                cboxClock1.SelectedIndex = bufcfg[115];
+                numHour1.Value = bufcfg[116];
+                numMin1.Value = bufcfg[117];
+                cboxClock2.SelectedIndex = bufcfg[118];
+                numHour2.Value = bufcfg[119];
+                numMin2.Value = bufcfg[120];
+                cboxClock3.SelectedIndex = bufcfg[121];
+                numHour3.Value = bufcfg[122];
+                numMin3.Value = bufcfg[123];
+                cboxClock4.SelectedIndex = bufcfg[124];
+                numHour4.Value = bufcfg[125];
+                numMin4.Value = bufcfg[126];
+
+                cboxHighTemp.SelectedIndex = bufcfg[127];
+                // Temperatures are stored offset by 128, so a byte of 100 shows as -28.
+                numHighTemp.Value = bufcfg[128] - 128;
+                cboxLowTemp.SelectedIndex = bufcfg[129];
+                numLowTemp.Value = bufcfg[130] - 128;
+
+                cboxTXPri.SelectedIndex = bufcfg[131];
+                cboxMainPTT.SelectedIndex = bufcfg[132];
+                cboxStep.SelectedIndex = bufcfg[133];
+                cboxStandbyRange.SelectedIndex = bufcfg[134];
+                cboxMainRange.SelectedIndex = bufcfg[137];
+                cboxWorkModeA.SelectedIndex = bufcfg[138];
+                cboxDisModeA.SelectedIndex = bufcfg[139];
+                // Zone and channel numbers are stored zero-based and shown one-based.
+                numZoneOfA.Value = bufcfg[140] + 1;
+                temp = bufcfg[142];
+                temp <<= 8;
+                temp += bufcfg[141];
+                numCHA.Value = temp + 1;
+                cboxWorkModeB.SelectedIndex = bufcfg[143];
+                cboxDisModeB.SelectedIndex = bufcfg[144];
+                numZoneOfB.Value = bufcfg[145] + 1;
+                temp = bufcfg[147];
+                temp <<= 8;
+                temp += bufcfg[146];
+                numCHB.Value = temp + 1;
+                cboxLock1.SelectedIndex = bufcfg[153];
+                temp = bufcfg[155];
+                temp <<= 8;
+                temp += bufcfg[154];
+                numStart1.Value = temp;
+                temp = bufcfg[157];
+                temp <<= 8;
+                temp += bufcfg[156];
+                numEnd1.Value = temp;
+                cboxLock2.SelectedIndex = bufcfg[158];
+                temp = bufcfg[160];
+                temp <<= 8;
+                temp += bufcfg[159];
+                numStart2.Value = temp;
+                temp = bufcfg[162];
+                temp <<= 8;
+                temp += bufcfg[161];
+                numEnd2.Value = temp;
+                cboxLock3.SelectedIndex = bufcfg[163];
+                temp = bufcfg[165];
+                temp <<= 8;
+                temp += bufcfg[164];
+                numStart3.Value = temp;
+                temp = bufcfg[167];
+                temp <<= 8;
+                temp += bufcfg[166];
+                numEnd3.Value = temp;
+                cboxLock4.SelectedIndex = bufcfg[168];
+                temp = bufcfg[170];
+                temp <<= 8;
+                temp += bufcfg[169];
+                numStart4.Value = temp;
+                temp = bufcfg[172];
+                temp <<= 8;
+                temp += bufcfg[171];
+                numEnd4.Value = temp;
+                cboxScanDir.SelectedIndex = bufcfg[173];
+                cboxScanMode.SelectedIndex = bufcfg[174];
+                cboxScanReturn.SelectedIndex = bufcfg[175];
+                cboxScanDwell.SelectedIndex = bufcfg[176];
+                temp = bufcfg[178];
+                temp <<= 8;
+                temp += bufcfg[177];
+                cboxVoiceDet.SelectedIndex = temp;
+                temp = bufcfg[180];
+                temp <<= 8;
+                temp += bufcfg[179];
+                cboxRSSIDet.SelectedIndex = temp;
+
+                cboxP1S.SelectedIndex = bufcfg[182];
+                cboxP1L.SelectedIndex = bufcfg[183];
+
+                cboxP2S.SelectedIndex = bufcfg[184];
+                cboxP2L.SelectedIndex = bufcfg[185];
+
+                cboxP3S.SelectedIndex = bufcfg[186];
+                cboxP3L.SelectedIndex = bufcfg[187];
+
+                cboxKey0.SelectedIndex = bufcfg[188];
+                cboxKey1.SelectedIndex = bufcfg[189];
+                cboxKey2.SelectedIndex = bufcfg[190];
+                cboxKey3.SelectedIndex = bufcfg[191];
+                cboxKey4.SelectedIndex = bufcfg[192];
+                cboxKey5.SelectedIndex = bufcfg[193];
+                cboxKey6.SelectedIndex = bufcfg[194];
+                cboxKey7.SelectedIndex = bufcfg[195];
+                cboxKey8.SelectedIndex = bufcfg[196];
+                cboxKey9.SelectedIndex = bufcfg[197];
+
+                cboxGPS.SelectedIndex = bufcfg[198];
+                cboxGPSBaud.SelectedIndex = bufcfg[199];
+                cboxUTC.SelectedIndex = bufcfg[200];
+
+                temp = bufcfg[257];
+                temp <<= 8;
+                temp += bufcfg[256];
+                numTone.Value = temp;
+                numSQ.Value = bufcfg[258];
+
+                numTXMIC.Value = bufcfg[261];
+                numRXSPK.Value = bufcfg[262];
+                cboxTXStartBeep.SelectedIndex = bufcfg[267];
+                cboxRogerBeep.SelectedIndex = bufcfg[268];
+
+                cboxVOX.SelectedIndex = bufcfg[269];
+                numVOXTH.Value = bufcfg[270];
+                cboxVOXDelay.SelectedIndex = bufcfg[271];
+
+                cboxDetectRange.SelectedIndex = bufcfg[272];
+                temp = bufcfg[274];
+                temp <<= 8;
+                temp += bufcfg[273];
+                cboxRelayDelay.SelectedIndex = temp;
+                numGlitch.Value = bufcfg[276];
+
+                cboxSendDelay.SelectedIndex = bufcfg[512];
+                cboxSendDuration.SelectedIndex = bufcfg[513];
+                cboxSendInterval.SelectedIndex = bufcfg[514];
+                cboxSendMode.SelectedIndex = bufcfg[515];
+                cboxSendSelect.SelectedIndex = bufcfg[516];
+                cboxDTMFDis.SelectedIndex = bufcfg[517];
+                numDTMFGain.Value = bufcfg[518];
+                numDecodeTH.Value = bufcfg[519];
+                cboxRemote.SelectedIndex = bufcfg[520];
+                cboxCalTime.SelectedIndex = bufcfg[521];
+
+                // The DTMF table has 20 entries of 16 bytes starting at 522, so it ends at 841.
+                // Byte 15 of each entry is the code length, and only lengths up to 14 are shown;
+                // any other value blanks the row.
+                for (int i = 0; i < 20; i++)
+                {
+                    temp = bufcfg[537 + i * 16];
+                    if (temp <= 14)
+                    {
+                        byte[] b3 = CopyArrayToString(bufcfg, 522 + i * 16, temp);
+                        b3 = System.Text.Encoding.Convert(gbk, utf8, b3);
+                        string s = utf8.GetString(b3);
+                        s = s.Replace("\0", "");
+                        listDTMF.Items[i].SubItems[3].Text = s;
+                    }
+                    else
+                    {
+                        listDTMF.Items[i].SubItems[3].Text = "";
+                    }
+                }
+                
+                cboxRecord.SelectedIndex = bufcfg[843];
+                cboxTXRecord.SelectedIndex = bufcfg[844];
+                cboxRXRecord.SelectedIndex = bufcfg[845];
+
+                temp = bufcfg[847];
+                temp <<= 8;
+                temp += bufcfg[846];
+                numCurrentRec.Value = temp;
+                temp = bufcfg[849];
+                temp <<= 8;
+                temp += bufcfg[848];
+                numTXRecord.Value = temp;
+
+                //读取收音机数据
+                cboxFMMode.SelectedIndex = bufFm[1];
+                cboxFMStandby.SelectedIndex = bufFm[5];
+                cboxFMScan.SelectedIndex = bufFm[8];
+
+                for (int i = 0; i < 32; i++)
+                {
+                    temp = bufFm[9 + i * 2 + 1];
+                    temp <<= 8;
+                    temp += bufFm[9 + i * 2];
+                    // Broadcast presets outside the band are shown as the band's lower edge. FM is
+                    // in 0.1 MHz (640 to 1080 shows 64.0 to 108.0), SW is in kHz shown as MHz
+                    // (2300 shows "02.300"), and MW and LW are shown in kHz as stored.
+                    if (temp > 1080 || temp < 640)
+                        temp = 640;
+                    listFM.Items[i].SubItems[2].Text = ((decimal)temp / 10).ToString("000.0");
+                }
+
+                for (int i = 0; i < 32; i++)
+                {
+                    temp = bufFm[73 + i * 2 + 1];
+                    temp <<= 8;
+                    temp += bufFm[73 + i * 2];
+                    if (temp > 21850 || temp < 2300)
+                        temp = 2300;
+                    listFM.Items[i].SubItems[3].Text = ((decimal)temp / 1000).ToString("00.000");
+                }
+
+                for (int i = 0; i < 32; i++)
+                {
+                    temp = bufFm[137 + i * 2 + 1];
+                    temp <<= 8;
+                    temp += bufFm[137 + i * 2];
+                    if (temp > 1710 || temp < 520)
+                        temp =520;
+                    listFM.Items[i].SubItems[4].Text = temp.ToString();
+                }
+
+                for (int i = 0; i < 32; i++)
+                {
+                    temp = bufFm[201 + i * 2 + 1];
+                    temp <<= 8;
+                    temp += bufFm[201 + i * 2];
+                    if (temp > 279 || temp < 153)
+                        temp = 153;
+                    listFM.Items[i].SubItems[5].Text = temp.ToString();
+                }
+
+            }
+            catch
+            {
+                if (flgLanguage == 0)
+                    MessageBox.Show("数据异常!");
+                else if(flgLanguage==1)
+                    MessageBox.Show("數據異常!");
+                else
+                    MessageBox.Show("Data Error!");
+            }
+        }
+
+        /// <summary>
+        /// Converts one hex digit to its value; any other character returns 15, the same as 'F'.
+        /// </summary>
+        public byte CheckASCII(char asc)
+        {
+            if ((asc >= '0') && (asc <= '9'))
+                return (byte)(asc - '0');
+
+            if ((asc >= 'A') && (asc <= 'F'))
+                return (byte)(asc - 'A' + 10);
+
+            if ((asc >= 'a') && (asc <= 'f'))
+                return (byte)(asc - 'a' + 10);
+
+            return 15;
+        }
+    }
+}

@@ -1,0 +1,478 @@
+using System;
+using System.Windows.Forms;
+using System.IO.Ports;
+using System.Threading;
+
+namespace DM550_NOLCD
+{
+    public partial class MainForm : Form
+    {
+        public void RevDateOperation()
+        {
+            int i;
+            switch (flgComState)
+            {
+                case 2:
+                    if (bufRecv[0] != 0x06 && bufRecv[0] != 0x52 && cntRecv == 1)
+                    {
+                        cntRecv = 0;
+                        this.Invoke(new EventHandler(delegate
+                        {
+                            if (flgLanguage == 0) MessageBox.Show("通信错误！");
+                            else if (flgLanguage == 1) MessageBox.Show("通信錯誤！");
+                            else MessageBox.Show("Communication Error!");
+                        }));
+                       
+                        Comm.DataReceived -= new SerialDataReceivedEventHandler(Comm_DataReceived);
+                        Comm.Close();
+                        return;
+                    }
+                    if (bufRecv[0] == 0x06 && cntRecv == 1)
+                    {
+                        cntRecv = 0;
+                        flgWriteASK = false;
+                        addrFlash = 0;
+                        
+                        bufSend[0] = 0x52;
+                        bufSend[1] = 0;
+                        bufSend[2] = 8;
+                        bufSend[3] = (byte)((Convert.ToInt32(bufSend[0]) + Convert.ToInt32(bufSend[1]) + Convert.ToInt32(bufSend[2])) & 0xFF);
+                        ASKLenth = 0x404;
+                        Comm.ReceivedBytesThreshold = 0x404;
+                        Comm.Write(bufSend, 0, 4);
+                        return;
+                    }
+                    else if(bufRecv[0]==0x52 && cntRecv == 0x404)
+                    {
+                        cntRecv = 0;
+                        cntProgress++;
+                        if (bufRecv[0x403] != ArraySum(bufRecv, 0, 0x403))
+                        {
+
+                            this.Invoke(new EventHandler(delegate
+                            {
+                                if (flgLanguage == 0) MessageBox.Show("数据校验出错！");
+                                else if (flgLanguage == 1) MessageBox.Show("數據校驗出錯！");
+                                else MessageBox.Show("Data Error!");
+                            }));
+                            Comm.DataReceived -= new SerialDataReceivedEventHandler(Comm_DataReceived);
+                            Comm.Close();
+                            return;
+                        }
+                        if (bufRecv[1] == 0x00 && bufRecv[2] == 0x08)
+                        {
+                            if (!ArrayCompare(bufOld, 0, bufRecv, 3, 12) && txtOld.Text != "707070")
+                            {
+                                Comm.DataReceived -= new SerialDataReceivedEventHandler(Comm_DataReceived);
+                                Comm.Write(bufCmdEnd, 0, bufCmdEnd.Length);
+                                
+                                this.Invoke(new EventHandler(delegate
+                                {
+
+                                    if (flgLanguage == 0) MessageBox.Show("密码错误！");
+                                    else if (flgLanguage == 1) MessageBox.Show("密碼錯誤！");
+                                    else MessageBox.Show("Password Error!");
+                                }));
+                                Thread.Sleep(10);
+                               
+                                Comm.Close();
+                                return;
+                            }
+                            for (i = 0; i < 1024; i++)
+                            {
+                                bufCFG[i] = bufRecv[3 + i];
+                            }
+                            addrFlash = 9;
+                            bufSend[0] = 0x52;
+                            bufSend[1] = (byte)((addrFlash >> 8) & 0xFF);
+                            bufSend[2] = (byte)((addrFlash >> 0) & 0xFF);
+                            bufSend[3] = (byte)((Convert.ToInt32(bufSend[0]) + Convert.ToInt32(bufSend[1]) + Convert.ToInt32(bufSend[2])) & 0xFF);
+                            ASKLenth = 0x404;
+                            Comm.ReceivedBytesThreshold = 0x404;
+                            Comm.Write(bufSend, 0, 4);
+
+                            return;
+                        }
+                        if (addrFlash < 12)
+                        {
+                            for (i = 0; i < 1024; i++)
+                            {
+                                bufCFG[(addrFlash - 8) * 1024 + i] = bufRecv[3 + i];
+                            }
+                        }
+                        else if (addrFlash < 64)
+                        {
+                            for (i = 0; i < 1024; i++)
+                            {
+                                bufAll[(addrFlash - 16) * 1024 + i] = bufRecv[3 + i];
+                            }
+                        }
+                        else if (addrFlash < 240)
+                        {
+                            for (i = 0; i < 1024; i++)
+                            {
+                                bufZone[(addrFlash - 112) * 1024 + i] = bufRecv[3 + i];
+                            }
+                        }
+                        else if (addrFlash == 856)
+                        {
+                            for (i = 0; i < 1024; i++)
+                            {
+                                bufFM[(addrFlash - 856) * 1024 + i] = bufRecv[3 + i];
+                            }
+                        }
+                        if (addrFlash == 11)
+                        {
+                            addrFlash = 16;
+                        }
+                        else if (addrFlash == 63)
+                        {
+                            addrFlash = 112;
+                        }
+                        else if (addrFlash == 239)
+                        {
+                            addrFlash = 856;
+                        }
+                        else
+                            addrFlash++;
+                        if (addrFlash >= 857)
+                        {
+                           
+                            Comm.Write(bufCmdEnd, 0, bufCmdEnd.Length);
+                            flgCommCompleted = true;
+                            this.Invoke(new EventHandler(delegate
+                            {
+                                FormRead.labread.Visible = true;
+                                DataToPanel(true);
+                                if (flgLanguage == 0) MessageBox.Show("读频完成！");
+                                else if (flgLanguage == 1) MessageBox.Show("讀頻完成！");
+                                else MessageBox.Show("Completed!");
+                                FormRead.Close();
+                            }));
+                            Thread.Sleep(150);
+                            
+                            Comm.DataReceived -= new SerialDataReceivedEventHandler(Comm_DataReceived);
+                            Comm.Close();
+                            break;
+                        }
+                        bufSend[0] = 0x52;
+                        bufSend[1] = (byte)((addrFlash >> 8) & 0xFF);
+                        bufSend[2] = (byte)((addrFlash >> 0) & 0xFF);
+                        bufSend[3] = (byte)((Convert.ToInt32(bufSend[0]) + Convert.ToInt32(bufSend[1]) + Convert.ToInt32(bufSend[2])) & 0xFF);
+                        ASKLenth = 0x404;
+                        Comm.ReceivedBytesThreshold = 0x404;
+                        Comm.Write(bufSend, 0, 4);
+                        return;
+                    }
+                    break;
+
+                case 3:
+                    {
+                        if (bufRecv[0] != 0x06 && bufRecv[0] != 0x52 && cntRecv == 1)
+                        {
+                            cntRecv = 0;
+                            this.Invoke(new EventHandler(delegate
+                            {
+                                if (flgLanguage == 0) MessageBox.Show("通信错误！");
+                                else if (flgLanguage == 1) MessageBox.Show("通信錯誤！");
+                                else MessageBox.Show("Communication Error!");
+                            }));
+                            
+                            Comm.DataReceived -= new SerialDataReceivedEventHandler(Comm_DataReceived);
+                            Comm.Close();
+                            return;
+                        }
+                        if (bufRecv[0] == 0x06 && cntRecv == 1)
+                        {
+                            cntRecv = 0;
+                            if (flgWriteASK)
+                            {
+                                addrFlash = 0;
+                                bufSend[0] = 0x52;
+                                bufSend[1] = 0;
+                                bufSend[2] = (byte)addrFlash;
+                                bufSend[3] = (byte)(bufSend[0] + bufSend[2]);
+                                ASKLenth = 0x404;
+                                Comm.ReceivedBytesThreshold = 0x404;
+                                Comm.Write(bufSend, 0, 4);
+                            }
+                            else
+                            {
+                                addrFlash++;
+                                if (addrFlash < 4)
+                                {
+                                    bufSend[0] = 0x90;
+                                    bufSend[1] = (byte)((addrFlash >> 8) & 0xFF);
+                                    bufSend[2] = (byte)((addrFlash >> 0) & 0xFF);
+                                    for (i = 0; i < 1024; i++)
+                                    {
+                                        bufSend[3 + i] = bufCFG[addrFlash * 1024 + i];
+                                    }
+                                    bufSend[0x403] = ArraySum(bufSend, 0, 0x403);
+                                    ASKLenth = 1;
+                                    Comm.ReceivedBytesThreshold = 1;
+                                    cntProgress++;
+                                    Comm.Write(bufSend, 0, 0x404);
+                                }
+                                else if (addrFlash < 52)
+                                {
+                                    bufSend[0] = 0x91;
+                                    bufSend[1] = (byte)(((addrFlash - 4) >> 8) & 0xFF);
+                                    bufSend[2] = (byte)(((addrFlash - 4) >> 0) & 0xFF);
+                                    for (i = 0; i < 1024; i++)
+                                    {
+                                        bufSend[3 + i] = bufAll[(addrFlash - 4) * 1024 + i];
+                                    }
+                                    bufSend[0x403] = ArraySum(bufSend, 0, 0x403);
+                                    ASKLenth = 1;
+                                    Comm.ReceivedBytesThreshold = 1;
+                                    cntProgress++;
+                                    Comm.Write(bufSend, 0, 0x404);
+                                }
+                                else if (addrFlash < 180)
+                                {
+                                    bufSend[0] = 0x92;
+                                    bufSend[1] = (byte)(((addrFlash - 52) >> 8) & 0xFF);
+                                    bufSend[2] = (byte)(((addrFlash - 52) >> 0) & 0xFF);
+                                    for (i = 0; i < 1024; i++)
+                                    {
+                                        bufSend[3 + i] = bufZone[(addrFlash - 52) * 1024 + i];
+                                    }
+                                    bufSend[0x403] = ArraySum(bufSend, 0, 0x403);
+                                    ASKLenth = 1;
+                                    Comm.ReceivedBytesThreshold = 1;
+                                    cntProgress++;
+                                    Comm.Write(bufSend, 0, 0x404);
+                                }
+                                else if (addrFlash == 180)
+                                {
+                                    bufSend[0] = 0x99;
+                                    bufSend[1] = (byte)(((addrFlash - 180) >> 8) & 0xFF);
+                                    bufSend[2] = (byte)(((addrFlash - 180) >> 0) & 0xFF);
+                                    for (i = 0; i < 1024; i++)
+                                    {
+                                        bufSend[3 + i] = bufFM[(addrFlash - 180) * 1024 + i];
+                                    }
+                                    bufSend[0x403] = ArraySum(bufSend, 0, 0x403);
+                                    ASKLenth = 1;
+                                    Comm.ReceivedBytesThreshold = 1;
+                                    cntProgress++;
+                                    Comm.Write(bufSend, 0, 0x404);
+                                }
+                                else if (flagFollow1 == true && addrFlash> 180 && addrFlash < 221)
+                                {
+                                    bufSend[0] = 0x9A;
+                                    bufSend[1] = (byte)(((addrFlash - 181) >> 8) & 0xFF);
+                                    bufSend[2] = (byte)(((addrFlash - 181) >> 0) & 0xFF);
+                                    for (i = 0; i < 1024; i++)
+                                    {
+                                        bufSend[3 + i] = bufStartPic[(addrFlash - 181) * 1024 + i];
+                                    }
+                                    bufSend[0x403] = ArraySum(bufSend, 0, 0x403);
+                                    ASKLenth = 1;
+                                    Comm.ReceivedBytesThreshold = 1;
+                                    cntProgress++;
+                                    Comm.Write(bufSend, 0, 0x404);
+                                }
+                                if ((flagFollow1 == false && flagFollow2 == false && addrFlash >= 181)||(flagFollow1 ==true && flagFollow2 == false && addrFlash >= 221))
+                                {
+                                    Comm.DataReceived -= new SerialDataReceivedEventHandler(Comm_DataReceived);
+                                    Comm.Write(bufCmdEnd, 0, bufCmdEnd.Length);
+                                    cntProgress = maxWriteProgress;
+                                    Thread.Sleep(150);
+                                    flgCommCompleted = true;
+                                    this.Invoke(new EventHandler(delegate
+                                    {
+                                        if (flgLanguage == 0) MessageBox.Show("写频完成！");
+                                        else if (flgLanguage == 1) MessageBox.Show("寫頻完成！");
+                                        else MessageBox.Show("Completed!");
+                                        if (flgCloseWrite)
+                                        {
+                                            flgCloseWrite = true;
+                                            FormWrite.Close();
+                                        }
+                                    }));
+                                    Thread.Sleep(150);
+                                    Comm.DataReceived -= new SerialDataReceivedEventHandler(Comm_DataReceived);
+                                    Comm.Close();
+                                    break;
+                                }
+                            }
+
+                        }
+                        else if (bufRecv[0] == 0x52 && cntRecv == 0x404)
+                        {
+                            cntRecv = 0;
+                            if (bufRecv[0x403] != ArraySum(bufRecv, 0, 0x403))
+                            {
+                               
+                                this.Invoke(new EventHandler(delegate
+                                {
+                                    if (flgLanguage == 0) MessageBox.Show("数据校验出错！");
+                                    else if (flgLanguage == 1) MessageBox.Show("數據校驗出錯！");
+                                    else MessageBox.Show("Data Error!");
+                                }));
+                                
+                                Comm.DataReceived -= new SerialDataReceivedEventHandler(Comm_DataReceived);
+                                Comm.Close();
+                                return;
+                            }
+                            if (bufRecv[1] == 0x00 && bufRecv[2] == 0x00)
+                            {
+                                flgWriteASK = false;
+                                addrFlash = 0;
+                                bufSend[0] = 0x52;
+                                bufSend[1] = 0;
+                                bufSend[2] = 8;
+                                bufSend[3] = (byte)(Convert.ToInt32(bufSend[0]) + Convert.ToInt32(bufSend[1]) + Convert.ToInt32(bufSend[2]) & 0xFF);
+                                ASKLenth = 0x404;
+                                Comm.ReceivedBytesThreshold = 0x404;
+                                Comm.Write(bufSend, 0, 4);
+                                
+                                return;
+                            }
+                            if (bufRecv[1] == 0x00 && bufRecv[2] == 0x08)
+                            {
+                                if (!ArrayCompare(bufOld, 0, bufRecv, 3, 12) && txtOld.Text != "707070")
+                                {
+                                    Comm.DataReceived -= new SerialDataReceivedEventHandler(Comm_DataReceived);
+                                    Comm.Write(bufCmdEnd, 0, bufCmdEnd.Length);
+                                    
+                                    this.Invoke(new EventHandler(delegate
+                                    {
+                                        if (flgLanguage == 0) MessageBox.Show("密码错误！");
+                                        else if (flgLanguage == 1) MessageBox.Show("密碼錯誤！");
+                                        else MessageBox.Show("Password Error!");
+                                    }));
+                                    Thread.Sleep(10);
+               
+                                    Comm.Close();
+                                    return;
+                                }
+                                addrFlash = 0;
+                                bufSend[0] = 0x90;
+                                bufSend[1] = (byte)((addrFlash >> 8) & 0xFF);
+                                bufSend[2] = (byte)((addrFlash >> 0) & 0xFF);
+                                for (i = 0; i < 12; i++)
+                                {
+                                    if (flgChangePW == true)
+                                        bufCFG[i] = bufNew[i];
+                                    else
+                                        bufCFG[i] = bufRecv[3 + i];
+                                }
+                                for (i = 14; i < 16; i++)
+                                    bufCFG[i] = 0xFF;
+                                for (i = 0; i < 1024; i++)
+                                {
+                                    bufSend[3 + i] = bufCFG[i];
+                                }
+                                bufSend[0x403] = ArraySum(bufSend, 0, 0x403);
+                                ASKLenth = 1;
+                                Comm.ReceivedBytesThreshold = 1;
+                                cntProgress++;
+                                Comm.Write(bufSend, 0, 0x404);
+                                
+                                return;
+                            }
+                        }
+                        break;
+                    }
+
+                case 5:
+                    if (bufRecv[0] == 0x06)
+                    {
+                        cntRecv = 0;
+                        if (WriteAddr >= 40)
+                        {
+                            Comm.Write(bufCmdEnd, 0, bufCmdEnd.Length);
+                            this.Invoke(new EventHandler(delegate
+                            {
+                                if (flgLanguage == 0) MessageBox.Show("写入完成！");
+                                else if (flgLanguage == 1) MessageBox.Show("寫入完成！");
+                                else MessageBox.Show("Completed!");
+                                BtnWritePIC1.Enabled = true;
+                            }));
+                            Comm.DataReceived -= new SerialDataReceivedEventHandler(Comm_DataReceived);
+                            Comm.Close();
+                        }
+                        else
+                        {
+                            FillPIC1();
+                            WriteAddr++;
+                            this.Invoke(new EventHandler(delegate
+                            {
+                                labCntPIC.Text = WriteAddr.ToString();
+                            }));
+                        }
+                    }
+                    else
+                    {
+                        cntRecv = 0;
+                        this.Invoke(new EventHandler(delegate
+                        {
+                            if (flgLanguage == 0) MessageBox.Show("通信错误！");
+                            else if (flgLanguage == 1) MessageBox.Show("通信錯誤！");
+                            else MessageBox.Show("Communication Error!");
+                            BtnWritePIC1.Enabled = true;
+                        }));
+                        Comm.DataReceived -= new SerialDataReceivedEventHandler(Comm_DataReceived);
+                        Comm.Close();
+                    }
+                    break;
+
+                case 6:
+                    if (bufRecv[0] == 0x06)
+                    {
+                        cntRecv = 0;
+                        if (WriteAddr >= 152)
+                        {
+                            Comm.Write(bufCmdEnd, 0, bufCmdEnd.Length);
+                            this.Invoke(new EventHandler(delegate
+                            {
+                                if (flgLanguage == 0) MessageBox.Show("写入完成！");
+                                else if (flgLanguage == 1) MessageBox.Show("寫入完成！");
+                                else MessageBox.Show("Completed!");
+                                BtnWritePIC2.Enabled = true;
+                            }));
+                            Comm.DataReceived -= new SerialDataReceivedEventHandler(Comm_DataReceived);
+                            Comm.Close();
+                        }
+                        else
+                        {
+                            FillPIC2();
+                            WriteAddr++;
+                            this.Invoke(new EventHandler(delegate
+                            {
+                                labCntPIC2.Text = WriteAddr.ToString();
+                            }));
+                        }
+                    }
+                    else
+                    {
+                        cntRecv = 0;
+                        this.Invoke(new EventHandler(delegate
+                        {
+                            if (flgLanguage == 0) MessageBox.Show("通信错误！");
+                            else if (flgLanguage == 1) MessageBox.Show("通信錯誤！");
+                            else MessageBox.Show("Communication Error!");
+                            BtnWritePIC2.Enabled = true;
+                        }));
+                        Comm.DataReceived -= new SerialDataReceivedEventHandler(Comm_DataReceived);
+                        Comm.Close();
+                    }
+                    break;
+            }
+        }
+        private void PIC_BASIC_1_EN_Click(object sender, EventArgs e)
+        {
+
+        }
+
+        private void mbtnLanguage_Click(object sender, EventArgs e)
+        {
+
+        }
+
+
+    }
+}
