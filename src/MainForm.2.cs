@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.IO.Ports;
@@ -294,6 +295,10 @@ namespace DM550_NOLCD
             return subaudio;
         }
 
+        // Index: the 9-bit value that SaveSubaudio packs from a DCS code's three octal digits; entry:
+        // "D" and those digits, so DCS_NO[19] is "D023".
+        public static readonly string[] DCS_NO = Enumerable.Range(0, 512).Select(i => "D" + Convert.ToString(i, 8).PadLeft(3, '0')).ToArray();
+
         //把读取数据转换成亚音代码或亚音频率
         public string SetSubaudio(byte[] Subaudio)
         {
@@ -439,6 +444,34 @@ namespace DM550_NOLCD
             }
             SetSelectList();
             ResetSelectedList();
+        }
+
+        /// <summary>
+        /// Shows each channel in ListZoneUnChecked by its name or, without one, its RX frequency.
+        /// Only texts that change are set, so that SetChInfo can call it for every channel.
+        /// </summary>
+        public void SetSelectList()
+        {
+            for (int i = 0; i < 1024; i++)
+            {
+                string s = listChannel.Items[i].SubItems[15].Text;
+                if (s == "") s = listChannel.Items[i].SubItems[2].Text;
+                if (ListZoneUnChecked.Items[i].SubItems[2].Text != s) ListZoneUnChecked.Items[i].SubItems[2].Text = s;
+            }
+        }
+
+        /// <summary>
+        /// Shows the 200 slots of zone numSelectZoneList in ListZoneChecked: "12 name" for a member,
+        /// blank for a free slot.
+        /// </summary>
+        public void ResetSelectedList()
+        {
+            for (int j = 0; j < 200; j++)
+            {
+                int ch = bufZoneListRight[numSelectZoneList, j];
+                string s = ch < 1024 ? (ch + 1).ToString() + " " + ListZoneUnChecked.Items[ch].SubItems[2].Text : "";
+                if (ListZoneChecked.Items[j].SubItems[2].Text != s) ListZoneChecked.Items[j].SubItems[2].Text = s;
+            }
         }
 
         //所有有效控件隐藏并清空数据

@@ -2,11 +2,114 @@ using System;
 using System.Windows.Forms;
 using System.IO.Ports;
 using System.Threading;
+using System.Text;
 
 namespace DM550_NOLCD
 {
     public partial class MainForm : Form
     {
+        // The state of one exchange with the radio, as RevDateOperation walks it.
+        public byte[] bufSend = new byte[0x404];
+        public byte[] bufRecv = new byte[0x404];
+        public byte[] bufOld = new byte[12];
+        public byte[] bufNew = new byte[12];
+        public byte[] bufCmdStart = { 0x34, 0x52, 0x05, 0x10, 0x9B };
+        public byte[] bufCmdEnd = { 0x34, 0x52, 0x05, 0xEE, 0x79 };
+        public byte[] bufPack = new byte[152 * 1024];
+        public int flgComState = 0;
+        public int cntRecv = 0;
+        public int ASKLenth = 1;
+        public int addrFlash = 0;
+        public int cntProgress = 0;
+        public int maxWriteProgress = 181;
+        public int WriteAddr = 0;
+        public bool flgWriteASK = false;
+        public bool flgCommCompleted = false;
+        public bool flgCloseWrite = false;
+        public bool flgChangePW = false;
+        public bool flagFollow1 = false;
+        public bool flagFollow2 = false;
+        public bool flgPicLoaded = false;
+        public bool flgPackLoaded = false;
+        public FormRead FormRead;
+        public FormWrite FormWrite;
+
+        private void Comm_DataReceived(object sender, SerialDataReceivedEventArgs e)
+        {
+            cntRecv += Comm.Read(bufRecv, cntRecv, Math.Min(Comm.BytesToRead, ASKLenth - cntRecv));
+            RevDateOperation();
+        }
+
+        /// <summary>
+        /// A password as the radio keeps it: the text's ASCII bytes, at most 12, padded with 0xFF.
+        /// </summary>
+        public void SetPassword(byte[] buf, string text)
+        {
+            byte[] b = Encoding.ASCII.GetBytes(text);
+            Memcpy(buf, 0, 12, 0xFF);
+            Arraycpy(buf, b, 0, 0, Math.Min(b.Length, 12));
+        }
+
+        /// <summary>
+        /// Opens the chosen port (115200 8N1), starts exchange state and sends bufCmdStart. A port
+        /// that cannot be opened shows the exception's message and returns false.
+        /// </summary>
+        private bool StartComm(int state)
+        {
+            try
+            {
+                Comm.PortName = cboxCom.Text;
+                Comm.Open();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                return false;
+            }
+            flgComState = state;
+            cntRecv = 0;
+            cntProgress = 0;
+            addrFlash = 0;
+            WriteAddr = 0;
+            ASKLenth = 1;
+            Comm.ReceivedBytesThreshold = 1;
+            Comm.DataReceived -= new SerialDataReceivedEventHandler(Comm_DataReceived);
+            Comm.DataReceived += new SerialDataReceivedEventHandler(Comm_DataReceived);
+            Comm.Write(bufCmdStart, 0, bufCmdStart.Length);
+            return true;
+        }
+
+        private void mbtnRead_Click(object sender, EventArgs e)
+        {
+            SetPassword(bufOld, txtOld.Text);
+            if (!StartComm(2)) return;
+            FormRead = new FormRead(this, 181);
+            FormRead.Show(this);
+        }
+
+        /// <summary>
+        /// Sends block WriteAddr of bufStartPic (FillPIC1) or of the picture pack (FillPIC2).
+        /// </summary>
+        public void FillPIC1()
+        {
+            SendPicBlock(0x9A, bufStartPic);
+        }
+
+        public void FillPIC2()
+        {
+            SendPicBlock(0x9B, bufPack);
+        }
+
+        private void SendPicBlock(byte cmd, byte[] pic)
+        {
+            bufSend[0] = cmd;
+            bufSend[1] = (byte)((WriteAddr >> 8) & 0xFF);
+            bufSend[2] = (byte)(WriteAddr & 0xFF);
+            Arraycpy(bufSend, pic, 3, WriteAddr * 1024, 1024);
+            bufSend[0x403] = ArraySum(bufSend, 0, 0x403);
+            Comm.Write(bufSend, 0, 0x404);
+        }
+
         public void RevDateOperation()
         {
             int i;

@@ -1,0 +1,80 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DM550_NOLCD;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace DM550_NOLCD.Tests
+{
+    /// <summary>
+    /// A MainForm shown as Program shows it, on the test's thread, which pumps its messages. A Windows
+    /// Forms timer closes every message box and keeps its text in Messages.
+    /// </summary>
+    public sealed class Harness : IDisposable
+    {
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+        public readonly MainForm Form;
+        public readonly List<string> Messages = new List<string>();
+        readonly System.Windows.Forms.Timer boxes = new System.Windows.Forms.Timer();
+
+        public Harness()
+        {
+            Form = new MainForm();
+            boxes.Interval = 50;
+            boxes.Tick += delegate
+            {
+                foreach (Form f in new ArrayList(Application.OpenForms))
+                    if (f.GetType().Name == "MessageBoxForm")
+                    {
+                        Messages.Add((string)f.GetType().GetField("msgbox_text", Any).GetValue(f));
+                        f.Close();
+                    }
+            };
+            boxes.Start();
+            Form.Show();
+            Application.DoEvents();
+        }
+
+        public T Get<T>(string name)
+        {
+            return (T)typeof(MainForm).GetField(name, Any).GetValue(Form);
+        }
+
+        public object Call(string name, params object[] args)
+        {
+            return typeof(MainForm).GetMethod(name, Any).Invoke(Form, args);
+        }
+
+        public ListViewItem Row(string list, int row)
+        {
+            return Get<ListView>(list).Items[row];
+        }
+
+        /// <summary>Pumps messages until the condition holds, failing after 30 s.</summary>
+        public void Pump(Func<bool> done)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!done())
+            {
+                Assert.True(watch.ElapsedMilliseconds < 30000, "timed out; messages: " + string.Join(" | ", Messages));
+                Application.DoEvents();
+                Thread.Sleep(5);
+            }
+        }
+
+        public void Dispose()
+        {
+            boxes.Stop();
+            foreach (Form f in new ArrayList(Application.OpenForms)) f.Close();
+            Form.Dispose();
+            Application.DoEvents();
+        }
+    }
+}
