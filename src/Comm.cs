@@ -6,11 +6,15 @@ namespace DM550_NOLCD
 {
     /// <summary>
     /// The program's serial port. Mono never raises SerialPort.DataReceived, so this port raises its own
-    /// DataReceived from a background thread while it is open and bytes wait to be read.
+    /// DataReceived from a background thread while it is open and bytes wait to be read. Mono's
+    /// ReceivedBytesThreshold throws when set, so the threshold is only kept here: the handler
+    /// takes the bytes that wait, up to the length it expects.
     /// </summary>
     public class Comm : SerialPort
     {
         public new event SerialDataReceivedEventHandler DataReceived;
+
+        public new int ReceivedBytesThreshold { get; set; }
 
         public new void Open()
         {
