@@ -978,6 +978,81 @@ namespace DM550_NOLCD
             }
         }
 
+        //把界面数据存回缓冲区, the mirror of DataToPanel: each control at the offset and width it is read from
+        public void PanelToData()
+        {
+            PutValues(bufCFG, 1, chboxStartPIC, 16, cboxTProtect, 17, chboxStartBeep, 19, chboxStartupLab, 20, chboxStartPW, 27,
+                cboxVoicePrompt, 92, cboxKeyBeep, 93, cboxKeyLock, 94, cboxLockTimer, 95, cboxLEDTimer, 98, cboxMenuTimer, 101,
+                cboxDW, 102, cboxTalkaround, 103, cboxAlarmType, 104, chboxAPO, 105,
+                cboxClock1, 115, numHour1, 116, numMin1, 117, cboxClock2, 118, numHour2, 119, numMin2, 120,
+                cboxClock3, 121, numHour3, 122, numMin3, 123, cboxClock4, 124, numHour4, 125, numMin4, 126,
+                cboxHighTemp, 127, cboxLowTemp, 129, cboxTXPri, 131, cboxMainPTT, 132, cboxStep, 133, cboxStandbyRange, 134,
+                cboxMainRange, 137, cboxWorkModeA, 138, cboxDisModeA, 139, cboxWorkModeB, 143, cboxDisModeB, 144,
+                cboxLock1, 153, cboxLock2, 158, cboxLock3, 163, cboxLock4, 168,
+                cboxScanDir, 173, cboxScanMode, 174, cboxScanReturn, 175, cboxScanDwell, 176,
+                cboxP1S, 182, cboxP1L, 183, cboxP2S, 184, cboxP2L, 185, cboxP3S, 186, cboxP3L, 187,
+                cboxKey0, 188, cboxKey1, 189, cboxKey2, 190, cboxKey3, 191, cboxKey4, 192,
+                cboxKey5, 193, cboxKey6, 194, cboxKey7, 195, cboxKey8, 196, cboxKey9, 197,
+                cboxGPS, 198, cboxGPSBaud, 199, cboxUTC, 200, numSQ, 258, numTXMIC, 261, numRXSPK, 262,
+                cboxTXStartBeep, 267, cboxRogerBeep, 268, cboxVOX, 269, numVOXTH, 270, cboxVOXDelay, 271, cboxDetectRange, 272,
+                numGlitch, 276, cboxSendDelay, 512, cboxSendDuration, 513, cboxSendInterval, 514, cboxSendMode, 515,
+                cboxSendSelect, 516, cboxDTMFDis, 517, numDTMFGain, 518, numDecodeTH, 519, cboxRemote, 520, cboxCalTime, 521,
+                cboxRecord, 843, cboxTXRecord, 844, cboxRXRecord, 845);
+            PutValues(bufCFG, 2, numColor, 21, numStartLine, 23, numStartColume, 25, cboxVoiceDet, 177, cboxRSSIDet, 179,
+                numStart1, 154, numEnd1, 156, numStart2, 159, numEnd2, 161, numStart3, 164, numEnd3, 166, numStart4, 169, numEnd4, 171,
+                numTone, 256, cboxRelayDelay, 273, numCurrentRec, 846, numTXRecord, 848);
+            PutValues(bufFM, 1, cboxFMMode, 1, cboxFMStandby, 5, cboxFMScan, 8);
+
+            SaveString(bufCFG, 28, 16, txtStartPW.Text);
+            SaveString(bufCFG, 44, 32, txtStart.Text);
+            SaveString(bufCFG, 76, 16, txtName.Text);
+            SetInt32Data(bufCFG, 106, (int)(numHour.Value * 3600 + numMinute.Value * 60 + numSecond.Value));
+            bufCFG[128] = (byte)(numHighTemp.Value + 128);
+            bufCFG[130] = (byte)(numLowTemp.Value + 128);
+            bufCFG[140] = (byte)(numZoneOfA.Value - 1);
+            SetInt16Data(bufCFG, 141, (int)numCHA.Value - 1);
+            bufCFG[145] = (byte)(numZoneOfB.Value - 1);
+            SetInt16Data(bufCFG, 146, (int)numCHB.Value - 1);
+
+            // DTMF codes: up to 14 bytes each, then the length at byte 15 of the entry.
+            for (int i = 0; i < 20; i++)
+            {
+                string code = listDTMF.Items[i].SubItems[3].Text;
+                SaveString(bufCFG, 522 + i * 16, 15, code);
+                bufCFG[537 + i * 16] = (byte)code.Length;
+            }
+
+            for (int i = 0; i < 32; i++)
+            {
+                SetInt16Data(bufFM, 9 + i * 2, (int)(decimal.Parse(listFM.Items[i].SubItems[2].Text) * 10));
+                SetInt16Data(bufFM, 73 + i * 2, (int)(decimal.Parse(listFM.Items[i].SubItems[3].Text) * 1000));
+                SetInt16Data(bufFM, 137 + i * 2, Convert.ToInt32(listFM.Items[i].SubItems[4].Text));
+                SetInt16Data(bufFM, 201 + i * 2, Convert.ToInt32(listFM.Items[i].SubItems[5].Text));
+            }
+
+            for (int i = 0; i < 256; i++)
+            {
+                SaveString(bufZone, i * 512 + 4, 16, listZone.Items[i].SubItems[2].Text);
+                for (int j = 0; j < 200; j++)
+                    SetInt16Data(bufZone, i * 512 + 20 + j * 2, bufZoneListRight[i, j]);
+            }
+        }
+
+        // Pairs of a control and its offset: a check box gives 0 or 1, a list its index, a number its value.
+        private void PutValues(byte[] buf, int width, params object[] pairs)
+        {
+            for (int i = 0; i < pairs.Length; i += 2)
+            {
+                object c = pairs[i];
+                int value = c is CheckBox ? (((CheckBox)c).Checked ? 1 : 0)
+                    : c is ComboBox ? ((ComboBox)c).SelectedIndex : (int)((NumericUpDown)c).Value;
+                if (width == 1)
+                    buf[(int)pairs[i + 1]] = (byte)value;
+                else
+                    SetInt16Data(buf, (int)pairs[i + 1], value);
+            }
+        }
+
         /// <summary>
         /// Converts one hex digit to its value; any other character returns 15, the same as 'F'.
         /// </summary>

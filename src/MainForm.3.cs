@@ -87,6 +87,25 @@ namespace DM550_NOLCD
             FormRead.Show(this);
         }
 
+        private void mbtnWrite_Click(object sender, EventArgs e)
+        {
+            SetPassword(bufOld, txtOld.Text);
+            SetPassword(bufNew, txtNew.Text);
+            flgChangePW = chboxNewPW.Checked;
+            SaveAllChannel();
+            SaveVFO(0);
+            SaveVFO(1);
+            PanelToData();
+            flagFollow1 = flgPicLoaded && chboxStartPIC.Checked;
+            flagFollow2 = false;
+            maxWriteProgress = flagFollow1 ? 221 : 181;
+            flgWriteASK = true;
+            flgCloseWrite = true;
+            if (!StartComm(3)) return;
+            FormWrite = new FormWrite(this);
+            FormWrite.Show(this);
+        }
+
         /// <summary>
         /// Sends block WriteAddr of bufStartPic (FillPIC1) or of the picture pack (FillPIC2).
         /// </summary>

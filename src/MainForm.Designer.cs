@@ -51,6 +51,7 @@ namespace DM550_NOLCD
             this.mbtnEnglish = new System.Windows.Forms.ToolStripMenuItem("English");
             this.mbtnLanguage.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.mbtnSimplified, this.mbtnTraditional, this.mbtnEnglish });
             this.mbtnRead.Click += new System.EventHandler(this.mbtnRead_Click);
+            this.mbtnWrite.Click += new System.EventHandler(this.mbtnWrite_Click);
             this.mbtnLanguage.Click += new System.EventHandler(this.mbtnLanguage_Click);
             this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.mbtnRead, this.mbtnWrite, this.mbtnLanguage });
             this.cboxCom = new System.Windows.Forms.ComboBox();

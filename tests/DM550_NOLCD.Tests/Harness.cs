@@ -57,6 +57,15 @@ namespace DM550_NOLCD.Tests
             return Get<ListView>(list).Items[row];
         }
 
+        /// <summary>Runs a menu handler against the stand-in radio and pumps until the port closes.</summary>
+        public void Exchange(string handler, Radio radio, string password)
+        {
+            Get<ComboBox>("cboxCom").Text = radio.Port;
+            Get<TextBox>("txtOld").Text = password;
+            Call(handler, null, EventArgs.Empty);
+            Pump(() => Messages.Count > 0 && !Get<System.IO.Ports.SerialPort>("Comm").IsOpen);
+        }
+
         /// <summary>Pumps messages until the condition holds, failing after 30 s.</summary>
         public void Pump(Func<bool> done)
         {

@@ -1,5 +1,4 @@
 using System;
-using System.IO.Ports;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
@@ -36,21 +35,13 @@ namespace DM550_NOLCD.Tests
             return image;
         }
 
-        static void Read(Harness h, Radio radio, string password)
-        {
-            h.Get<ComboBox>("cboxCom").Text = radio.Port;
-            h.Get<TextBox>("txtOld").Text = password;
-            h.Call("mbtnRead_Click", null, EventArgs.Empty);
-            h.Pump(() => h.Messages.Count > 0 && !h.Get<SerialPort>("Comm").IsOpen);
-        }
-
         [Fact]
         public void ReadFillsEveryPage()
         {
             using (Radio radio = new Radio(Image()))
             using (Harness h = new Harness())
             {
-                Read(h, radio, "1234");
+                h.Exchange("mbtnRead_Click", radio, "1234");
                 Assert.Equal(new[] { "Completed!" }, h.Messages);
                 string[] row = h.Row("listChannel", 0).SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray();
                 Assert.Equal(new[] { "145.50000", "67.0", "145.50000", "D023N", "Mid", "Narrow", "Yes", "Allow TX", "Off", "Off",
@@ -77,7 +68,7 @@ namespace DM550_NOLCD.Tests
             using (Radio radio = new Radio(Image()))
             using (Harness h = new Harness())
             {
-                Read(h, radio, "9999");
+                h.Exchange("mbtnRead_Click", radio, "9999");
                 Assert.Equal(new[] { "Password Error!" }, h.Messages);
                 Assert.Equal("", h.Row("listChannel", 0).SubItems[2].Text);
                 Assert.Equal("Zone-001", h.Row("listZone", 0).SubItems[2].Text);
