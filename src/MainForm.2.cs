@@ -120,6 +120,92 @@ namespace DM550_NOLCD
             cboxAMFM.SetBounds(1033, tmp1 + tmp * 23, 50, 23);
         }
 
+        // The row whose editors are open, -1 when none.
+        public int numEditCH = -1;
+
+        //点击信道列表: commits the open edit, then opens the editors on the clicked row with its values
+        private void listChannel_MouseClick(object sender, MouseEventArgs e)
+        {
+            SaveChannelEdit();
+            HideControl();
+            if (listChannel.SelectedItems.Count == 0) return;
+            numEditCH = Channelno - 1;
+            ListViewItem row = listChannel.Items[numEditCH];
+            txtRxFreq.Text = row.SubItems[2].Text;
+            cboxRxSub.Text = row.SubItems[3].Text;
+            txtTxFreq.Text = row.SubItems[4].Text;
+            cboxTxSub.Text = row.SubItems[5].Text;
+            ComboBox[] boxes = { cboxPower, cboxBand, cboxScan, cboxTXPriority, cboxScramble, cboxTailTone, cboxTOT, cboxCTDCSelet };
+            for (int i = 0; i < boxes.Length; i++)
+                boxes[i].SelectedIndex = Math.Max(0, boxes[i].FindStringExact(row.SubItems[6 + i].Text));
+            textMuteCode.Text = row.SubItems[14].Text;
+            textCHName.Text = row.SubItems[15].Text;
+            cboxAMFM.SelectedIndex = Math.Max(0, cboxAMFM.FindStringExact(row.SubItems[16].Text));
+            PositionControl();
+            ShowEditors(txtRxFreq, cboxRxSub, txtTxFreq, cboxTxSub, cboxPower, cboxBand, cboxScan, cboxTXPriority, cboxScramble,
+                cboxTailTone, cboxTOT, cboxCTDCSelet, textMuteCode, textCHName, cboxAMFM);
+        }
+
+        private static void ShowEditors(params Control[] editors)
+        {
+            foreach (Control c in editors) c.Visible = true;
+        }
+
+        /// <summary>
+        /// Puts the editors' values into row numEditCH. A refused frequency or tone keeps the row's
+        /// value; an emptied RX frequency empties the row; a first frequency on an empty row fills
+        /// the rest of it. The VFO rows keep their names.
+        /// </summary>
+        public void SaveChannelEdit()
+        {
+            if (numEditCH < 0) return;
+            ListViewItem row = listChannel.Items[numEditCH];
+            string rx = CheckFreq(txtRxFreq.Text);
+            if (txtRxFreq.Text == "")
+            {
+                ClearCHRow(numEditCH);
+            }
+            else if (rx != "" || row.SubItems[2].Text != "")
+            {
+                if (rx != "") row.SubItems[2].Text = rx;
+                string tx = CheckFreq(txtTxFreq.Text);
+                if (tx != "") row.SubItems[4].Text = tx;
+                else if (row.SubItems[4].Text == "") row.SubItems[4].Text = row.SubItems[2].Text;
+                row.SubItems[3].Text = EditedTone(cboxRxSub.Text, row.SubItems[3].Text);
+                row.SubItems[5].Text = EditedTone(cboxTxSub.Text, row.SubItems[5].Text);
+                ComboBox[] boxes = { cboxPower, cboxBand, cboxScan, cboxTXPriority, cboxScramble, cboxTailTone, cboxTOT, cboxCTDCSelet };
+                for (int i = 0; i < boxes.Length; i++) row.SubItems[6 + i].Text = boxes[i].Text;
+                string code = "";
+                for (int i = 0; i < 24; i++) code += CheckASCII(i < textMuteCode.Text.Length ? textMuteCode.Text[i] : '0').ToString("X");
+                row.SubItems[14].Text = code;
+                row.SubItems[15].Text = textCHName.Text;
+                row.SubItems[16].Text = cboxAMFM.Text;
+            }
+            if (numEditCH >= 1024) row.SubItems[15].Text = "VFO-" + (char)('A' + numEditCH - 1024);
+            numEditCH = -1;
+            SetSelectList();
+            ResetSelectedList();
+        }
+
+        private string EditedTone(string tone, string old)
+        {
+            if (tone != "" && CheckSubaudio(tone)) return SubaudioToList(tone);
+            return old == "" ? ALL_NONE[flgLanguage] : old;
+        }
+
+        private void ChannelEditor_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode != Keys.Enter) return;
+            SaveChannelEdit();
+            HideControl();
+        }
+
+        private void tabControl1_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            SaveChannelEdit();
+            HideControl();
+        }
+
         public void PositionZoneControl()
         {
             // The same row arithmetic as PositionControl, with this list's own header offset.

@@ -76,6 +76,7 @@ namespace DM550_NOLCD
             this.tabPicture = new System.Windows.Forms.TabPage("Pictures");
             this.tabControl1.TabPages.AddRange(new System.Windows.Forms.TabPage[] { this.tabChannel, this.tabZone, this.tabSettings,
                 this.tabFM, this.tabDTMF, this.tabTime, this.tabPicture });
+            this.tabControl1.SelectedIndexChanged += new System.EventHandler(this.tabControl1_SelectedIndexChanged);
 
             // channels
             this.txtRxFreq = new System.Windows.Forms.TextBox();
@@ -99,6 +100,11 @@ namespace DM550_NOLCD
                 "Power", 50, "Band", 50, "Scan", 50, "TX Priority", 80, "Scramble", 50, "Tail Tone", 50, "TOT", 50, "CTC/DCS Select", 80,
                 "Mute Code", 110, "Name", 112, "AM/FM", 50);
             this.listChannel.Dock = DockStyle.Fill;
+            this.listChannel.MouseClick += new System.Windows.Forms.MouseEventHandler(this.listChannel_MouseClick);
+            foreach (Control c in new Control[] { this.txtRxFreq, this.cboxRxSub, this.txtTxFreq, this.cboxTxSub, this.cboxPower,
+                this.cboxBand, this.cboxScan, this.cboxTXPriority, this.cboxScramble, this.cboxTailTone, this.cboxTOT,
+                this.cboxCTDCSelet, this.textMuteCode, this.textCHName, this.cboxAMFM })
+                c.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ChannelEditor_KeyDown);
             Editors(this.tabChannel, this.txtRxFreq, this.cboxRxSub, this.txtTxFreq, this.cboxTxSub, this.cboxPower, this.cboxBand,
                 this.cboxScan, this.cboxTXPriority, this.cboxScramble, this.cboxTailTone, this.cboxTOT, this.cboxCTDCSelet,
                 this.textMuteCode, this.textCHName, this.cboxAMFM, this.listChannel);
