@@ -304,6 +304,151 @@ namespace DM550_NOLCD
             txtTime.SetBounds(231, tmp1 + tmp * 23, 262, 24);
         }
 
+        // The FM, DTMF and timed-message rows whose editors are open, -1 when none.
+        public int numEditFM = -1;
+        public int numEditDTMF = -1;
+        public int numEditTime = -1;
+
+        //区域列表: selects the zone, shows its members and opens the name editor over it
+        private void listZone_MouseClick(object sender, MouseEventArgs e)
+        {
+            HideControl();
+            if (listZone.SelectedItems.Count == 0) return;
+            numSelectZoneList = ListZoneno - 1;
+            textZoneName.Text = listZone.Items[numSelectZoneList].SubItems[2].Text;
+            PositionZoneControl();
+            textZoneName.Visible = true;
+            ResetSelectedList();
+        }
+
+        private void textZoneName_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode != Keys.Enter) return;
+            listZone.Items[numSelectZoneList].SubItems[2].Text = textZoneName.Text;
+            textZoneName.Visible = false;
+        }
+
+        private void ListZoneUnChecked_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (ListZoneUnChecked.SelectedItems.Count > 0) numSelectZoneCH = ListSelectZoneCHno - 1;
+        }
+
+        private void ListZoneChecked_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (ListZoneChecked.SelectedItems.Count > 0) numSelectedZoneCH = ListSelectedZoneCHno - 1;
+        }
+
+        /// <summary>
+        /// Puts channel numSelectZoneCH into the zone's first free slot, unless it has no frequency,
+        /// is in the zone already, or the zone is full.
+        /// </summary>
+        private void btnZoneAdd_Click(object sender, EventArgs e)
+        {
+            if (listChannel.Items[numSelectZoneCH].SubItems[2].Text == "") return;
+            for (int j = 0; j < 200; j++)
+                if (bufZoneListRight[numSelectZoneList, j] == numSelectZoneCH) return;
+            for (int j = 0; j < 200; j++)
+            {
+                if (bufZoneListRight[numSelectZoneList, j] == 0xffff)
+                {
+                    bufZoneListRight[numSelectZoneList, j] = numSelectZoneCH;
+                    break;
+                }
+            }
+            ResetSelectedList();
+        }
+
+        // Frees slot numSelectedZoneCH and moves the later members up.
+        private void btnZoneRemove_Click(object sender, EventArgs e)
+        {
+            for (int j = numSelectedZoneCH; j < 199; j++)
+                bufZoneListRight[numSelectZoneList, j] = bufZoneListRight[numSelectZoneList, j + 1];
+            bufZoneListRight[numSelectZoneList, 199] = 0xffff;
+            ResetSelectedList();
+        }
+
+        //收音机列表
+        private void listFM_MouseClick(object sender, MouseEventArgs e)
+        {
+            HideControl();
+            numEditFM = -1;
+            if (listFM.SelectedItems.Count == 0) return;
+            ListViewItem row = listFM.Items[ListFMCHno - 1];
+            numFMFreq.Value = decimal.Parse(row.SubItems[2].Text);
+            numSWFreq.Value = decimal.Parse(row.SubItems[3].Text);
+            numMWFreq.Value = decimal.Parse(row.SubItems[4].Text);
+            numLWFreq.Value = decimal.Parse(row.SubItems[5].Text);
+            numEditFM = ListFMCHno - 1;
+            PositionFMControl();
+            ShowEditors(numFMFreq, numSWFreq, numMWFreq, numLWFreq);
+        }
+
+        // Sets the row's texts in the format DataToPanel writes.
+        private void FMEditor_ValueChanged(object sender, EventArgs e)
+        {
+            if (numEditFM < 0) return;
+            listFM.Items[numEditFM].SubItems[2].Text = numFMFreq.Value.ToString("000.0");
+            listFM.Items[numEditFM].SubItems[3].Text = numSWFreq.Value.ToString("00.000");
+            listFM.Items[numEditFM].SubItems[4].Text = ((int)numMWFreq.Value).ToString();
+            listFM.Items[numEditFM].SubItems[5].Text = ((int)numLWFreq.Value).ToString();
+        }
+
+        //DTMF列表
+        private void listDTMF_MouseClick(object sender, MouseEventArgs e)
+        {
+            HideControl();
+            if (listDTMF.SelectedItems.Count == 0) return;
+            numEditDTMF = ListDTMFno - 1;
+            txtDTMFCode.Text = listDTMF.Items[numEditDTMF].SubItems[3].Text;
+            PositionDTMFControl();
+            txtDTMFCode.Visible = true;
+        }
+
+        // A code of 0-9, A-D, * and # is stored; any other character refuses it.
+        private void txtDTMFCode_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode != Keys.Enter) return;
+            if (txtDTMFCode.Text.All(c => "0123456789ABCD*#".IndexOf(c) >= 0))
+                listDTMF.Items[numEditDTMF].SubItems[3].Text = txtDTMFCode.Text;
+            txtDTMFCode.Visible = false;
+        }
+
+        //时间方案列表
+        private void listTime_MouseClick(object sender, MouseEventArgs e)
+        {
+            HideControl();
+            if (listTime.SelectedItems.Count == 0) return;
+            numEditTime = ListTimeno - 1;
+            string time = listTime.Items[numEditTime].SubItems[2].Text;
+            if (time != "")
+            {
+                NumericUpDown[] nums = { numTYear, numTMonth, numTDay, numTHour, numTMin };
+                for (int i = 0; i < 5; i++) nums[i].Value = Convert.ToInt32(time.Substring(i * 3, 2));
+            }
+            txtTime.Text = listTime.Items[numEditTime].SubItems[3].Text;
+            PositionTimeControl();
+            ShowEditors(numTYear, numTMonth, numTDay, numTHour, numTMin, txtTime);
+        }
+
+        // Enter stores the time and text into the row and its record; an empty text clears both.
+        private void TimeEditor_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode != Keys.Enter) return;
+            if (txtTime.Text == "")
+            {
+                ClearSingleTimeWorkList(numEditTime);
+                ClearSingleTimeWork(numEditTime);
+            }
+            else
+            {
+                listTime.Items[numEditTime].SubItems[2].Text = numTYear.Value.ToString("00") + "/" + numTMonth.Value.ToString("00") + "/"
+                    + numTDay.Value.ToString("00") + " " + numTHour.Value.ToString("00") + ":" + numTMin.Value.ToString("00");
+                listTime.Items[numEditTime].SubItems[3].Text = txtTime.Text;
+                SaveSingleTime(numEditTime);
+            }
+            HideControl();
+        }
+
         //亚音转换成显示格式
         public string SubaudioToList(string s)
         {

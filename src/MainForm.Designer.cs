@@ -120,6 +120,12 @@ namespace DM550_NOLCD
             this.btnZoneRemove = new System.Windows.Forms.Button();
             this.btnZoneRemove.Text = "<< Remove";
             this.btnZoneRemove.SetBounds(595, 240, 90, 25);
+            this.listZone.MouseClick += new System.Windows.Forms.MouseEventHandler(this.listZone_MouseClick);
+            this.textZoneName.KeyDown += new System.Windows.Forms.KeyEventHandler(this.textZoneName_KeyDown);
+            this.ListZoneUnChecked.SelectedIndexChanged += new System.EventHandler(this.ListZoneUnChecked_SelectedIndexChanged);
+            this.ListZoneChecked.SelectedIndexChanged += new System.EventHandler(this.ListZoneChecked_SelectedIndexChanged);
+            this.btnZoneAdd.Click += new System.EventHandler(this.btnZoneAdd_Click);
+            this.btnZoneRemove.Click += new System.EventHandler(this.btnZoneRemove_Click);
             Editors(this.tabZone, this.textZoneName, this.listZone, this.ListZoneUnChecked, this.ListZoneChecked, this.btnZoneAdd, this.btnZoneRemove);
 
             // FM radio
@@ -132,12 +138,17 @@ namespace DM550_NOLCD
             this.numMWFreq = Num(520, 1710);
             this.numLWFreq = Num(153, 279);
             this.listFM = List(0, 26, 640, 580, "", 0, "No.", 131, "FM (MHz)", 120, "SW (MHz)", 120, "MW (kHz)", 120, "LW (kHz)", 120);
+            this.listFM.MouseClick += new System.Windows.Forms.MouseEventHandler(this.listFM_MouseClick);
+            foreach (NumericUpDown n in new[] { this.numFMFreq, this.numSWFreq, this.numMWFreq, this.numLWFreq })
+                n.ValueChanged += new System.EventHandler(this.FMEditor_ValueChanged);
             Editors(this.tabFM, this.numFMFreq, this.numSWFreq, this.numMWFreq, this.numLWFreq, this.listFM);
 
             // DTMF
             this.txtDTMFCode = new System.Windows.Forms.TextBox();
             this.txtDTMFCode.MaxLength = 14;
             this.listDTMF = List(0, 24, 650, 580, "", 0, "No.", 60, "Name", 226, "Code", 339);
+            this.listDTMF.MouseClick += new System.Windows.Forms.MouseEventHandler(this.listDTMF_MouseClick);
+            this.txtDTMFCode.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtDTMFCode_KeyDown);
             Editors(this.tabDTMF, this.txtDTMFCode, this.listDTMF);
 
             // timed messages
@@ -148,6 +159,9 @@ namespace DM550_NOLCD
             this.numTMin = Num(0, 59);
             this.txtTime = new System.Windows.Forms.TextBox();
             this.listTime = List(0, 20, 520, 580, "", 0, "No.", 55, "Time", 176, "Text", 262);
+            this.listTime.MouseClick += new System.Windows.Forms.MouseEventHandler(this.listTime_MouseClick);
+            foreach (Control c in new Control[] { this.numTYear, this.numTMonth, this.numTDay, this.numTHour, this.numTMin, this.txtTime })
+                c.KeyDown += new System.Windows.Forms.KeyEventHandler(this.TimeEditor_KeyDown);
             Editors(this.tabTime, this.numTYear, this.numTMonth, this.numTDay, this.numTHour, this.numTMin, this.txtTime, this.listTime);
 
             // pictures
