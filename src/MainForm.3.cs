@@ -1,4 +1,6 @@
 using System;
+using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using System.IO.Ports;
 using System.Threading;
@@ -104,6 +106,83 @@ namespace DM550_NOLCD
             if (!StartComm(3)) return;
             FormWrite = new FormWrite(this);
             FormWrite.Show(this);
+        }
+
+        private void ShowMessage(string simplified, string traditional, string english)
+        {
+            if (flgLanguage == 0) MessageBox.Show(simplified);
+            else if (flgLanguage == 1) MessageBox.Show(traditional);
+            else MessageBox.Show(english);
+        }
+
+        private void btnOpenPic_Click(object sender, EventArgs e)
+        {
+            OpenFileDialog dialog = new OpenFileDialog();
+            if (dialog.ShowDialog() == DialogResult.OK) LoadStartPic(dialog.FileName);
+        }
+
+        /// <summary>
+        /// Scales a picture to 160 x 128 and keeps it in bufStartPic, two bytes a pixel, little-endian,
+        /// in the colour layout ChangeColor reads: blue in the top 5 bits, green in 6, red in the low 5.
+        /// </summary>
+        public void LoadStartPic(string file)
+        {
+            Bitmap pic = new Bitmap(160, 128);
+            using (Image image = Image.FromFile(file))
+            using (Graphics g = Graphics.FromImage(pic))
+                g.DrawImage(image, 0, 0, 160, 128);
+            for (int y = 0; y < 128; y++)
+            {
+                for (int x = 0; x < 160; x++)
+                {
+                    Color c = pic.GetPixel(x, y);
+                    SetInt16Data(bufStartPic, (y * 160 + x) * 2, (c.B >> 3) << 11 | (c.G >> 2) << 5 | c.R >> 3);
+                }
+            }
+            pictureBox1.Image = pic;
+            flgPicLoaded = true;
+        }
+
+        private void btnOpenPack_Click(object sender, EventArgs e)
+        {
+            OpenFileDialog dialog = new OpenFileDialog();
+            if (dialog.ShowDialog() == DialogResult.OK) LoadPicPack(dialog.FileName);
+        }
+
+        // The pack's bytes as they are, the rest 0xFF; a file longer than the pack is refused.
+        public void LoadPicPack(string file)
+        {
+            byte[] data = File.ReadAllBytes(file);
+            if (data.Length > bufPack.Length)
+            {
+                ShowMessage("文件太大！", "檔案太大！", "File too large!");
+                return;
+            }
+            Memcpy(bufPack, 0, bufPack.Length, 0xFF);
+            Arraycpy(bufPack, data, 0, 0, data.Length);
+            flgPackLoaded = true;
+        }
+
+        private void BtnWritePIC1_Click(object sender, EventArgs e)
+        {
+            if (!flgPicLoaded)
+            {
+                ShowMessage("请先打开图片！", "請先打開圖片！", "Open a picture first!");
+                return;
+            }
+            BtnWritePIC1.Enabled = false;
+            if (!StartComm(5)) BtnWritePIC1.Enabled = true;
+        }
+
+        private void BtnWritePIC2_Click(object sender, EventArgs e)
+        {
+            if (!flgPackLoaded)
+            {
+                ShowMessage("请先打开图片包！", "請先打開圖片包！", "Open a picture pack first!");
+                return;
+            }
+            BtnWritePIC2.Enabled = false;
+            if (!StartComm(6)) BtnWritePIC2.Enabled = true;
         }
 
         /// <summary>

@@ -178,6 +178,10 @@ namespace DM550_NOLCD
             this.labCntPIC2 = new System.Windows.Forms.Label();
             this.labCntPIC2.SetBounds(350, 200, 80, 20);
             this.labCntPIC2.Text = "0";
+            this.btnOpenPic.Click += new System.EventHandler(this.btnOpenPic_Click);
+            this.BtnWritePIC1.Click += new System.EventHandler(this.BtnWritePIC1_Click);
+            this.btnOpenPack.Click += new System.EventHandler(this.btnOpenPack_Click);
+            this.BtnWritePIC2.Click += new System.EventHandler(this.BtnWritePIC2_Click);
             Editors(this.tabPicture, this.pictureBox1, this.btnOpenPic, this.BtnWritePIC1, this.labCntPIC, this.btnOpenPack, this.BtnWritePIC2, this.labCntPIC2);
 
             // settings
@@ -189,7 +193,7 @@ namespace DM550_NOLCD
             Place(this.labPromptText = new System.Windows.Forms.Label(), "Colour");
             Place(this.numStartLine = Num(0, 65535), "Text line");
             Place(this.numStartColume = Num(0, 65535), "Text column");
-            Place(this.chboxStartPW = new System.Windows.Forms.CheckBox(), "Power-on password");
+            Place(this.chboxStartPW = new System.Windows.Forms.CheckBox(), "Ask password");
             Place(this.txtStartPW = new System.Windows.Forms.TextBox(), "Password");
             Place(this.txtName = new System.Windows.Forms.TextBox(), "Radio name");
             Place(this.cboxTProtect = Combo(offOn), "TX protect");
