@@ -138,6 +138,9 @@ namespace DM550_NOLCD
             ComboBox[] boxes = { cboxPower, cboxBand, cboxScan, cboxTXPriority, cboxScramble, cboxTailTone, cboxTOT, cboxCTDCSelet };
             for (int i = 0; i < boxes.Length; i++)
                 boxes[i].SelectedIndex = Math.Max(0, boxes[i].FindStringExact(row.SubItems[6 + i].Text));
+            // The power and scan words may be another language's, as SaveSingle allows.
+            cboxPower.SelectedIndex = Math.Max(0, Array.IndexOf(CH_POWER, row.SubItems[6].Text)) % 3;
+            cboxScan.SelectedIndex = Math.Max(0, Array.IndexOf(CH_SCAN, row.SubItems[8].Text)) % 2;
             textMuteCode.Text = row.SubItems[14].Text;
             textCHName.Text = row.SubItems[15].Text;
             cboxAMFM.SelectedIndex = Math.Max(0, cboxAMFM.FindStringExact(row.SubItems[16].Text));

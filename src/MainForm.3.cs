@@ -674,6 +674,19 @@ namespace DM550_NOLCD
 
         }
 
+        // The Language menu's items, in the order of flgLanguage; the choice is kept in the registry.
+        private void mbtnLanguageItem_Click(object sender, EventArgs e)
+        {
+            flgLanguage = mbtnLanguage.DropDownItems.IndexOf((ToolStripItem)sender);
+            SaveRenewWaysToRegistry(LanguageKey, flgLanguage.ToString());
+            SetLanguageItems();
+        }
+
+        private void numColor_ValueChanged(object sender, EventArgs e)
+        {
+            ChangeColor((int)numColor.Value);
+        }
+
 
     }
 }

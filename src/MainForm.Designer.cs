@@ -53,6 +53,9 @@ namespace DM550_NOLCD
             this.mbtnRead.Click += new System.EventHandler(this.mbtnRead_Click);
             this.mbtnWrite.Click += new System.EventHandler(this.mbtnWrite_Click);
             this.mbtnLanguage.Click += new System.EventHandler(this.mbtnLanguage_Click);
+            this.mbtnSimplified.Click += new System.EventHandler(this.mbtnLanguageItem_Click);
+            this.mbtnTraditional.Click += new System.EventHandler(this.mbtnLanguageItem_Click);
+            this.mbtnEnglish.Click += new System.EventHandler(this.mbtnLanguageItem_Click);
             this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.mbtnRead, this.mbtnWrite, this.mbtnLanguage });
             this.cboxCom = new System.Windows.Forms.ComboBox();
             this.cboxCom.SetBounds(45, 30, 150, 21);
@@ -190,6 +193,7 @@ namespace DM550_NOLCD
             Place(this.chboxStartupLab = new System.Windows.Forms.CheckBox(), "Show boot text");
             Place(this.txtStart = new System.Windows.Forms.TextBox(), "Boot text");
             Place(this.numColor = Num(0, 65535), "Text colour");
+            this.numColor.ValueChanged += new System.EventHandler(this.numColor_ValueChanged);
             Place(this.labPromptText = new System.Windows.Forms.Label(), "Colour");
             Place(this.numStartLine = Num(0, 65535), "Text line");
             Place(this.numStartColume = Num(0, 65535), "Text column");
