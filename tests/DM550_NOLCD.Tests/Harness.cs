@@ -24,8 +24,11 @@ namespace DM550_NOLCD.Tests
         public readonly List<string> Messages = new List<string>();
         readonly System.Windows.Forms.Timer boxes = new System.Windows.Forms.Timer();
 
-        public Harness()
+        /// <summary>Stores the language first (English unless told), where null keeps the stored one.</summary>
+        public Harness(string language = "2")
         {
+            if (language != null)
+                Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"software\" + MainForm.LanguageKey).SetValue(MainForm.LanguageKey, language);
             Form = new MainForm();
             boxes.Interval = 50;
             boxes.Tick += delegate

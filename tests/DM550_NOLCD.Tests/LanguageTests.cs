@@ -16,36 +16,29 @@ namespace DM550_NOLCD.Tests
         public void LanguageIsKeptAndAChannelReadsBackInAnother()
         {
             byte[] record;
-            try
+            using (Harness h = new Harness())
             {
-                using (Harness h = new Harness())
-                {
-                    Choose(h, "mbtnSimplified");
-                    Assert.Equal(MainForm.CH_POWER.Take(3), h.Get<ComboBox>("cboxPower").Items.Cast<string>());
-                    Assert.Equal("无", h.Get<ComboBox>("cboxRxSub").Items[0]);
-                    h.Row("listChannel", 0).Selected = true;
-                    h.Call("listChannel_MouseClick", null, null);
-                    h.Get<TextBox>("txtRxFreq").Text = "145";
-                    h.Get<ComboBox>("cboxPower").SelectedIndex = 1;
-                    h.Get<ComboBox>("cboxScan").SelectedIndex = 1;
-                    h.Call("ChannelEditor_KeyDown", null, new KeyEventArgs(Keys.Enter));
-                    Assert.Equal("中", h.Row("listChannel", 0).SubItems[6].Text);
-                    h.Call("SaveSingle", 0);
-                    record = h.Get<byte[]>("bufAll").Take(48).ToArray();
-                }
-                using (Harness h = new Harness())
-                {
-                    Assert.Equal(0, h.Get<int>("flgLanguage"));
-                    Choose(h, "mbtnEnglish");
-                    record.CopyTo(h.Get<byte[]>("bufAll"), 0);
-                    h.Call("SetChInfo", 0);
-                    Assert.Equal(new[] { "Mid", "Yes", "None" },
-                        new[] { h.Row("listChannel", 0).SubItems[6].Text, h.Row("listChannel", 0).SubItems[8].Text, h.Row("listChannel", 0).SubItems[3].Text });
-                }
+                Choose(h, "mbtnSimplified");
+                Assert.Equal(MainForm.CH_POWER.Take(3), h.Get<ComboBox>("cboxPower").Items.Cast<string>());
+                Assert.Equal("无", h.Get<ComboBox>("cboxRxSub").Items[0]);
+                h.Row("listChannel", 0).Selected = true;
+                h.Call("listChannel_MouseClick", null, null);
+                h.Get<TextBox>("txtRxFreq").Text = "145";
+                h.Get<ComboBox>("cboxPower").SelectedIndex = 1;
+                h.Get<ComboBox>("cboxScan").SelectedIndex = 1;
+                h.Call("ChannelEditor_KeyDown", null, new KeyEventArgs(Keys.Enter));
+                Assert.Equal("中", h.Row("listChannel", 0).SubItems[6].Text);
+                h.Call("SaveSingle", 0);
+                record = h.Get<byte[]>("bufAll").Take(48).ToArray();
             }
-            finally
+            using (Harness h = new Harness(null))
             {
-                new MainForm().SaveRenewWaysToRegistry(MainForm.LanguageKey, "2");
+                Assert.Equal(0, h.Get<int>("flgLanguage"));
+                Choose(h, "mbtnEnglish");
+                record.CopyTo(h.Get<byte[]>("bufAll"), 0);
+                h.Call("SetChInfo", 0);
+                Assert.Equal(new[] { "Mid", "Yes", "None" },
+                    new[] { h.Row("listChannel", 0).SubItems[6].Text, h.Row("listChannel", 0).SubItems[8].Text, h.Row("listChannel", 0).SubItems[3].Text });
             }
         }
 
