@@ -123,6 +123,12 @@ namespace DM550_NOLCD
         // The row whose editors are open, -1 when none.
         public int numEditCH = -1;
 
+        // The channel editors of columns 6 to 13, in column order.
+        private ComboBox[] ChannelBoxes
+        {
+            get { return new[] { cboxPower, cboxBand, cboxScan, cboxTXPriority, cboxScramble, cboxTailTone, cboxTOT, cboxCTDCSelet }; }
+        }
+
         //点击信道列表: commits the open edit, then opens the editors on the clicked row with its values
         private void listChannel_MouseClick(object sender, MouseEventArgs e)
         {
@@ -135,7 +141,7 @@ namespace DM550_NOLCD
             cboxRxSub.Text = row.SubItems[3].Text;
             txtTxFreq.Text = row.SubItems[4].Text;
             cboxTxSub.Text = row.SubItems[5].Text;
-            ComboBox[] boxes = { cboxPower, cboxBand, cboxScan, cboxTXPriority, cboxScramble, cboxTailTone, cboxTOT, cboxCTDCSelet };
+            ComboBox[] boxes = ChannelBoxes;
             for (int i = 0; i < boxes.Length; i++)
                 boxes[i].SelectedIndex = Math.Max(0, boxes[i].FindStringExact(row.SubItems[6 + i].Text));
             // The power and scan words may be another language's, as SaveSingle allows.
@@ -176,7 +182,7 @@ namespace DM550_NOLCD
                 else if (row.SubItems[4].Text == "") row.SubItems[4].Text = row.SubItems[2].Text;
                 row.SubItems[3].Text = EditedTone(cboxRxSub.Text, row.SubItems[3].Text);
                 row.SubItems[5].Text = EditedTone(cboxTxSub.Text, row.SubItems[5].Text);
-                ComboBox[] boxes = { cboxPower, cboxBand, cboxScan, cboxTXPriority, cboxScramble, cboxTailTone, cboxTOT, cboxCTDCSelet };
+                ComboBox[] boxes = ChannelBoxes;
                 for (int i = 0; i < boxes.Length; i++) row.SubItems[6 + i].Text = boxes[i].Text;
                 string code = "";
                 for (int i = 0; i < 24; i++) code += CheckASCII(i < textMuteCode.Text.Length ? textMuteCode.Text[i] : '0').ToString("X");

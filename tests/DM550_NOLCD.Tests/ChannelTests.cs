@@ -7,20 +7,9 @@ namespace DM550_NOLCD.Tests
 {
     public class ChannelTests
     {
-        static void Click(Harness h, int row)
-        {
-            h.Row("listChannel", row).Selected = true;
-            h.Call("listChannel_MouseClick", null, null);
-        }
-
         static void Enter(Harness h)
         {
             h.Call("ChannelEditor_KeyDown", null, new KeyEventArgs(Keys.Enter));
-        }
-
-        static string[] Texts(Harness h, int row)
-        {
-            return h.Row("listChannel", row).SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray();
         }
 
         [Fact]
@@ -30,15 +19,15 @@ namespace DM550_NOLCD.Tests
             string[] row;
             using (Harness h = new Harness())
             {
-                Click(h, 4);
+                h.Click("listChannel", 4);
                 Assert.True(h.Get<TextBox>("txtRxFreq").Visible);
                 h.Get<TextBox>("txtRxFreq").Text = "145.5";
                 h.Get<ComboBox>("cboxRxSub").Text = "67";
                 h.Get<ComboBox>("cboxTxSub").Text = "D023I";
                 h.Get<TextBox>("textCHName").Text = "中文台";
-                Click(h, 6);                                  // commits row 5, opens row 7
+                h.Click("listChannel", 6);             // commits row 5, opens row 7
                 Assert.Equal("", h.Get<TextBox>("txtRxFreq").Text);
-                row = Texts(h, 4);
+                row = h.Texts("listChannel", 4);
                 Assert.Equal(new[] { "145.50000", "67.0", "145.50000", "D023I", "High", "Wide", "No", "Allow TX", "Off", "Off", "Off",
                     "Normal", new string('0', 24), "中文台", "FM" }, row.Skip(2));
                 h.Call("SaveSingle", 4);
@@ -48,7 +37,7 @@ namespace DM550_NOLCD.Tests
             {
                 record.CopyTo(h.Get<byte[]>("bufAll"), 4 * 48);
                 h.Call("SetChInfo", 4);
-                Assert.Equal(row, Texts(h, 4));
+                Assert.Equal(row, h.Texts("listChannel", 4));
             }
         }
 
@@ -57,18 +46,18 @@ namespace DM550_NOLCD.Tests
         {
             using (Harness h = new Harness())
             {
-                Click(h, 0);
+                h.Click("listChannel", 0);
                 h.Get<TextBox>("txtRxFreq").Text = "438.5";
                 Enter(h);
-                string[] row = Texts(h, 0);
+                string[] row = h.Texts("listChannel", 0);
                 foreach (string[] edit in new[] { new[] { "txtRxFreq", "abc" }, new[] { "txtRxFreq", "700" }, new[] { "cboxRxSub", "D029N" } })
                 {
-                    Click(h, 0);
+                    h.Click("listChannel", 0);
                     h.Get<Control>(edit[0]).Text = edit[1];
                     Enter(h);
-                    Assert.Equal(row, Texts(h, 0));
+                    Assert.Equal(row, h.Texts("listChannel", 0));
                 }
-                Click(h, 0);
+                h.Click("listChannel", 0);
                 h.Get<TextBox>("txtRxFreq").Text = "";
                 Enter(h);
                 Assert.Equal("", h.Row("listChannel", 0).SubItems[2].Text);
@@ -83,13 +72,13 @@ namespace DM550_NOLCD.Tests
             string[] row;
             using (Harness h = new Harness())
             {
-                Click(h, 1025);
+                h.Click("listChannel", 1025);
                 h.Get<TextBox>("txtRxFreq").Text = "440.125";
                 h.Get<TextBox>("textCHName").Text = "mine";
                 h.Get<ComboBox>("cboxPower").SelectedIndex = 1;
                 h.Get<TextBox>("textMuteCode").Text = "12ab";
                 Enter(h);
-                row = Texts(h, 1025);
+                row = h.Texts("listChannel", 1025);
                 Assert.Equal("440.12500", row[2]);
                 Assert.Equal("VFO-B", row[15]);
                 Assert.Equal("12AB" + new string('0', 20), row[14]);
@@ -100,7 +89,7 @@ namespace DM550_NOLCD.Tests
             {
                 record.CopyTo(h.Get<byte[]>("bufCFG"), 1024 + 48);
                 h.Call("SetVFOChInfo", 1);
-                Assert.Equal(row, Texts(h, 1025));
+                Assert.Equal(row, h.Texts("listChannel", 1025));
             }
         }
 

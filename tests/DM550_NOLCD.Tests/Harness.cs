@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -58,6 +59,21 @@ namespace DM550_NOLCD.Tests
         public ListViewItem Row(string list, int row)
         {
             return Get<ListView>(list).Items[row];
+        }
+
+        /// <summary>Every text of a list's row, sub-item 0 first.</summary>
+        public string[] Texts(string list, int row)
+        {
+            return Row(list, row).SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray();
+        }
+
+        /// <summary>Shows the list's page, selects the row and calls the list's click handler.</summary>
+        public void Click(string list, int row)
+        {
+            Get<TabControl>("tabControl1").SelectedTab = (TabPage)Get<ListView>(list).Parent;
+            Application.DoEvents();
+            Row(list, row).Selected = true;
+            Call(list + "_MouseClick", null, null);
         }
 
         /// <summary>Runs a menu handler against the stand-in radio and pumps until the port closes.</summary>

@@ -21,8 +21,7 @@ namespace DM550_NOLCD.Tests
                 Choose(h, "mbtnSimplified");
                 Assert.Equal(MainForm.CH_POWER.Take(3), h.Get<ComboBox>("cboxPower").Items.Cast<string>());
                 Assert.Equal("无", h.Get<ComboBox>("cboxRxSub").Items[0]);
-                h.Row("listChannel", 0).Selected = true;
-                h.Call("listChannel_MouseClick", null, null);
+                h.Click("listChannel", 0);
                 h.Get<TextBox>("txtRxFreq").Text = "145";
                 h.Get<ComboBox>("cboxPower").SelectedIndex = 1;
                 h.Get<ComboBox>("cboxScan").SelectedIndex = 1;

@@ -6,14 +6,6 @@ namespace DM550_NOLCD.Tests
 {
     public class ListEditTests
     {
-        static void Click(Harness h, string list, int row)
-        {
-            h.Get<TabControl>("tabControl1").SelectedTab = (TabPage)h.Get<ListView>(list).Parent;
-            Application.DoEvents();
-            h.Row(list, row).Selected = true;
-            h.Call(list + "_MouseClick", null, null);
-        }
-
         static void Enter(Harness h, string handler)
         {
             h.Call(handler, null, new KeyEventArgs(Keys.Enter));
@@ -40,12 +32,12 @@ namespace DM550_NOLCD.Tests
             {
                 foreach (string[] channel in new[] { new[] { "2", "145", "" }, new[] { "4", "146", "Five" } })
                 {
-                    Click(h, "listChannel", int.Parse(channel[0]));
+                    h.Click("listChannel", int.Parse(channel[0]));
                     h.Get<TextBox>("txtRxFreq").Text = channel[1];
                     h.Get<TextBox>("textCHName").Text = channel[2];
                     Enter(h, "ChannelEditor_KeyDown");
                 }
-                Click(h, "listZone", 2);
+                h.Click("listZone", 2);
                 h.Get<TextBox>("textZoneName").Text = "Repeaters";
                 Enter(h, "textZoneName_KeyDown");
                 foreach (int channel in new[] { 4, 2, 0, 4 })    // channel 1 is empty, channel 5 is in already
@@ -54,7 +46,7 @@ namespace DM550_NOLCD.Tests
                     h.Call("btnZoneAdd_Click", null, EventArgs.Empty);
                 }
                 RoundTrip(h);
-                Click(h, "listZone", 2);
+                h.Click("listZone", 2);
                 Assert.Equal("Repeaters", h.Row("listZone", 2).SubItems[2].Text);
                 Assert.Equal(new[] { "5 Five", "3 145.00000", "" }, new[] { Slot(h, 0), Slot(h, 1), Slot(h, 2) });
                 h.Row("ListZoneChecked", 0).Selected = true;
@@ -68,7 +60,7 @@ namespace DM550_NOLCD.Tests
         {
             using (Harness h = new Harness())
             {
-                Click(h, "listFM", 1);
+                h.Click("listFM", 1);
                 h.Get<NumericUpDown>("numFMFreq").Value = 101.7m;
                 h.Get<NumericUpDown>("numSWFreq").Value = 9.65m;
                 h.Get<NumericUpDown>("numMWFreq").Value = 990;
@@ -86,10 +78,10 @@ namespace DM550_NOLCD.Tests
         {
             using (Harness h = new Harness())
             {
-                Click(h, "listDTMF", 0);
+                h.Click("listDTMF", 0);
                 h.Get<TextBox>("txtDTMFCode").Text = "123A*#";
                 Enter(h, "txtDTMFCode_KeyDown");
-                Click(h, "listDTMF", 0);
+                h.Click("listDTMF", 0);
                 h.Get<TextBox>("txtDTMFCode").Text = "12E";
                 Enter(h, "txtDTMFCode_KeyDown");
                 RoundTrip(h);
@@ -103,7 +95,7 @@ namespace DM550_NOLCD.Tests
         {
             using (Harness h = new Harness())
             {
-                Click(h, "listTime", 4);
+                h.Click("listTime", 4);
                 h.Get<NumericUpDown>("numTYear").Value = 26;
                 h.Get<NumericUpDown>("numTMonth").Value = 3;
                 h.Get<NumericUpDown>("numTDay").Value = 15;
@@ -114,7 +106,7 @@ namespace DM550_NOLCD.Tests
                 RoundTrip(h);
                 Assert.Equal("26/03/15 08:30", h.Row("listTime", 4).SubItems[2].Text);
                 Assert.Equal("早安 Morning", h.Row("listTime", 4).SubItems[3].Text);
-                Click(h, "listTime", 4);
+                h.Click("listTime", 4);
                 Assert.Equal(15, h.Get<NumericUpDown>("numTDay").Value);
                 h.Get<TextBox>("txtTime").Text = "";
                 Enter(h, "TimeEditor_KeyDown");

@@ -43,7 +43,7 @@ namespace DM550_NOLCD.Tests
             {
                 h.Exchange("mbtnRead_Click", radio, "1234");
                 Assert.Equal(new[] { "Completed!" }, h.Messages);
-                string[] row = h.Row("listChannel", 0).SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray();
+                string[] row = h.Texts("listChannel", 0);
                 Assert.Equal(new[] { "145.50000", "67.0", "145.50000", "D023N", "Mid", "Narrow", "Yes", "Allow TX", "Off", "Off",
                     "Off", "Normal", "123456780000000000000000", "基地", "FM" }, row.Skip(2));
                 Assert.Equal("146.52000", h.Row("listChannel", 1024).SubItems[2].Text);

@@ -13,11 +13,6 @@ namespace DM550_NOLCD.Tests
             for (int i = 0; i < texts.Length; i++) h.Row("listChannel", row).SubItems[2 + i].Text = texts[i];
         }
 
-        static string[] RowTexts(Harness h, int row)
-        {
-            return h.Row("listChannel", row).SubItems.Cast<ListViewItem.ListViewSubItem>().Skip(2).Select(s => s.Text).ToArray();
-        }
-
         [Fact]
         public void WriteThenReadGivesTheSamePages()
         {
@@ -50,7 +45,7 @@ namespace DM550_NOLCD.Tests
                     Assert.Equal(300, h.Get<NumericUpDown>("numCHA").Value);
                     Assert.Equal(30, h.Get<NumericUpDown>("numSecond").Value);
                     Assert.Equal("中文名", h.Get<TextBox>("txtName").Text);
-                    Assert.Equal(channel, RowTexts(h, 9));
+                    Assert.Equal(channel, h.Texts("listChannel", 9).Skip(2));
                     Assert.Equal("150.12500", h.Row("listChannel", 1025).SubItems[2].Text);
                     Assert.Equal("145.00000", h.Row("listChannel", 1024).SubItems[2].Text);
                     Assert.Equal("Zone-001", h.Row("listZone", 0).SubItems[2].Text);
