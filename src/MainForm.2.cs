@@ -561,7 +561,7 @@ namespace DM550_NOLCD
                 s = (DCS_NO[subaudio] + "N");
             }
 
-            else if ((Subaudio[0] & 0x30) == 0x30)
+            else if ((Subaudio[0] & 0xf0) == 0x30)
             {
                 s = (DCS_NO[subaudio] + "I");
             }

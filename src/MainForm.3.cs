@@ -123,7 +123,7 @@ namespace DM550_NOLCD
 
         /// <summary>
         /// Scales a picture to 160 x 128 and keeps it in bufStartPic, two bytes a pixel, little-endian,
-        /// in the colour layout ChangeColor reads: blue in the top 5 bits, green in 6, red in the low 5.
+        /// blue in the top 5 bits, green in 6, red in the low 5.
         /// </summary>
         public void LoadStartPic(string file)
         {
@@ -262,7 +262,7 @@ namespace DM550_NOLCD
                         }
                         if (bufRecv[1] == 0x00 && bufRecv[2] == 0x08)
                         {
-                            if (!ArrayCompare(bufOld, 0, bufRecv, 3, 12) && txtOld.Text != "707070")
+                            if (!ArrayCompare(bufOld, 0, bufRecv, 3, 12))
                             {
                                 Comm.DataReceived -= new SerialDataReceivedEventHandler(Comm_DataReceived);
                                 Comm.Write(bufCmdEnd, 0, bufCmdEnd.Length);
@@ -534,7 +534,7 @@ namespace DM550_NOLCD
                             }
                             if (bufRecv[1] == 0x00 && bufRecv[2] == 0x08)
                             {
-                                if (!ArrayCompare(bufOld, 0, bufRecv, 3, 12) && txtOld.Text != "707070")
+                                if (!ArrayCompare(bufOld, 0, bufRecv, 3, 12))
                                 {
                                     Comm.DataReceived -= new SerialDataReceivedEventHandler(Comm_DataReceived);
                                     Comm.Write(bufCmdEnd, 0, bufCmdEnd.Length);

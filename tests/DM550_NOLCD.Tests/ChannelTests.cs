@@ -104,6 +104,7 @@ namespace DM550_NOLCD.Tests
         [InlineData("1000", "")]
         [InlineData("145.5.5", "")]
         [InlineData("50.5", "50.50000")]
+        [InlineData(".5", "")]
         public void CheckFreqKeepsTheBands(string text, string expected)
         {
             Assert.Equal(expected, new MainForm().CheckFreq(text));

@@ -47,8 +47,8 @@ namespace DM550_NOLCD.Tests
             using (Harness h = new Harness())
             {
                 h.Get<NumericUpDown>("numColor").Value = 0xF800;
-                Assert.Equal(248, h.Get<Label>("labPromptText").BackColor.B);
-                Assert.Equal(0, h.Get<Label>("labPromptText").BackColor.R);
+                Assert.Equal(248, h.Get<Label>("labPromptText").BackColor.R);
+                Assert.Equal(0, h.Get<Label>("labPromptText").BackColor.B);
             }
         }
     }

@@ -25,6 +25,7 @@ namespace DM550_NOLCD.Tests
             channel.CopyTo(image, Channels);                  // channel 1: 145.50000, 67.0, D023N, mid power, narrow, scanned
             Encoding.GetEncoding(936).GetBytes("基地").CopyTo(image, Channels + 32);
             channel.CopyTo(image, Channels + 48);             // channel 2, no name
+            image[Channels + 48 + 4] = image[Channels + 48 + 5] = 0xFF;   // its RX tone unprogrammed
             channel.CopyTo(image, CFG + Radio.Block);         // VFO-A
             image[CFG + Radio.Block + 6] = 0x60;              // 146.52000 = 0xDF9260
             image[CFG + Radio.Block + 7] = 0x92;
@@ -47,6 +48,7 @@ namespace DM550_NOLCD.Tests
                 Assert.Equal(new[] { "145.50000", "67.0", "145.50000", "D023N", "Mid", "Narrow", "Yes", "Allow TX", "Off", "Off",
                     "Off", "Normal", "123456780000000000000000", "基地", "FM" }, row.Skip(2));
                 Assert.Equal("146.52000", h.Row("listChannel", 1024).SubItems[2].Text);
+                Assert.Equal("None", h.Row("listChannel", 1).SubItems[3].Text);
                 Assert.Equal("", h.Row("listChannel", 2).SubItems[2].Text);
                 Assert.Equal("Home", h.Row("listZone", 0).SubItems[2].Text);
                 Assert.Equal("2 145.50000", h.Row("ListZoneChecked", 0).SubItems[2].Text);
@@ -62,13 +64,15 @@ namespace DM550_NOLCD.Tests
             }
         }
 
-        [Fact]
-        public void WrongPasswordLeavesThePages()
+        [Theory]
+        [InlineData("9999")]
+        [InlineData("707070")]
+        public void WrongPasswordLeavesThePages(string password)
         {
             using (Radio radio = new Radio(Image()))
             using (Harness h = new Harness())
             {
-                h.Exchange("mbtnRead_Click", radio, "9999");
+                h.Exchange("mbtnRead_Click", radio, password);
                 Assert.Equal(new[] { "Password Error!" }, h.Messages);
                 Assert.Equal("", h.Row("listChannel", 0).SubItems[2].Text);
                 Assert.Equal("Zone-001", h.Row("listZone", 0).SubItems[2].Text);

@@ -54,14 +54,16 @@ namespace DM550_NOLCD.Tests
             }
         }
 
-        [Fact]
-        public void WrongOldPasswordWritesNothing()
+        [Theory]
+        [InlineData("4321")]
+        [InlineData("707070")]
+        public void WrongOldPasswordWritesNothing(string password)
         {
             using (Radio radio = new Radio(Radio.Blank("1234")))
             using (Harness h = new Harness())
             {
                 byte[] before = radio.Image();
-                h.Exchange("mbtnWrite_Click", radio, "4321");
+                h.Exchange("mbtnWrite_Click", radio, password);
                 Assert.Equal(new[] { "Password Error!" }, h.Messages);
                 Assert.Equal(before, radio.Image());
             }
