@@ -7,7 +7,7 @@ namespace DM550_NOLCD
     /// </summary>
     public static class GetOS
     {
-        public static string OSstm = Environment.OSVersion.Platform == PlatformID.Win32NT
+        public static string OSName = Environment.OSVersion.Platform == PlatformID.Win32NT
             && Environment.OSVersion.Version.Major == 5 && Environment.OSVersion.Version.Minor == 1 ? "WindowsXP" : "Other";
     }
 }

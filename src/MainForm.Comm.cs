@@ -10,7 +10,7 @@ namespace DM550_NOLCD
 {
     public partial class MainForm : Form
     {
-        // The state of one exchange with the radio, as RevDateOperation walks it.
+        // The state of one exchange with the radio, as RecvDataOperation walks it.
         public byte[] bufSend = new byte[0x404];
         public byte[] bufRecv = new byte[0x404];
         public byte[] bufOld = new byte[12];
@@ -29,7 +29,7 @@ namespace DM550_NOLCD
         public bool flgCommCompleted = false;
         public bool flgCloseWrite = false;
         public bool flgChangePW = false;
-        public bool flagFollow1 = false;
+        public bool flagFollowPic = false;
         public bool flagFollow2 = false;
         public bool flgPicLoaded = false;
         public bool flgPackLoaded = false;
@@ -39,7 +39,7 @@ namespace DM550_NOLCD
         private void Comm_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
             cntRecv += Comm.Read(bufRecv, cntRecv, Math.Min(Comm.BytesToRead, ASKLenth - cntRecv));
-            RevDateOperation();
+            RecvDataOperation();
         }
 
         /// <summary>
@@ -48,7 +48,7 @@ namespace DM550_NOLCD
         public void SetPassword(byte[] buf, string text)
         {
             byte[] b = Encoding.ASCII.GetBytes(text);
-            Memcpy(buf, 0, 12, 0xFF);
+            Memset(buf, 0, 12, 0xFF);
             Arraycpy(buf, b, 0, 0, Math.Min(b.Length, 12));
         }
 
@@ -98,9 +98,9 @@ namespace DM550_NOLCD
             SaveVFO(0);
             SaveVFO(1);
             PanelToData();
-            flagFollow1 = flgPicLoaded && chboxStartPIC.Checked;
+            flagFollowPic = flgPicLoaded && chboxStartPIC.Checked;
             flagFollow2 = false;
-            maxWriteProgress = flagFollow1 ? 221 : 181;
+            maxWriteProgress = flagFollowPic ? 221 : 181;
             flgWriteASK = true;
             flgCloseWrite = true;
             if (!StartComm(3)) return;
@@ -158,7 +158,7 @@ namespace DM550_NOLCD
                 ShowMessage("文件太大！", "檔案太大！", "File too large!");
                 return;
             }
-            Memcpy(bufPack, 0, bufPack.Length, 0xFF);
+            Memset(bufPack, 0, bufPack.Length, 0xFF);
             Arraycpy(bufPack, data, 0, 0, data.Length);
             flgPackLoaded = true;
         }
@@ -208,7 +208,7 @@ namespace DM550_NOLCD
             Comm.Write(bufSend, 0, 0x404);
         }
 
-        public void RevDateOperation()
+        public void RecvDataOperation()
         {
             int i;
             switch (flgComState)
@@ -460,7 +460,7 @@ namespace DM550_NOLCD
                                     cntProgress++;
                                     Comm.Write(bufSend, 0, 0x404);
                                 }
-                                else if (flagFollow1 == true && addrFlash> 180 && addrFlash < 221)
+                                else if (flagFollowPic == true && addrFlash> 180 && addrFlash < 221)
                                 {
                                     bufSend[0] = 0x9A;
                                     bufSend[1] = (byte)(((addrFlash - 181) >> 8) & 0xFF);
@@ -475,7 +475,7 @@ namespace DM550_NOLCD
                                     cntProgress++;
                                     Comm.Write(bufSend, 0, 0x404);
                                 }
-                                if ((flagFollow1 == false && flagFollow2 == false && addrFlash >= 181)||(flagFollow1 ==true && flagFollow2 == false && addrFlash >= 221))
+                                if ((flagFollowPic == false && flagFollow2 == false && addrFlash >= 181)||(flagFollowPic ==true && flagFollow2 == false && addrFlash >= 221))
                                 {
                                     Comm.DataReceived -= new SerialDataReceivedEventHandler(Comm_DataReceived);
                                     Comm.Write(bufCmdEnd, 0, bufCmdEnd.Length);
@@ -678,7 +678,7 @@ namespace DM550_NOLCD
         private void mbtnLanguageItem_Click(object sender, EventArgs e)
         {
             flgLanguage = mbtnLanguage.DropDownItems.IndexOf((ToolStripItem)sender);
-            SaveRenewWaysToRegistry(LanguageKey, flgLanguage.ToString());
+            SaveToRegistry(LanguageKey, flgLanguage.ToString());
             SetLanguageItems();
         }
 

@@ -86,7 +86,7 @@ namespace DM550_NOLCD
             int tmp = Channelno - Topchannelno;
             int tmp1 = 0;
 
-            switch (GetOS.OSstm)
+            switch (GetOS.OSName)
             {
                 case "WindowsXP":
                     {
@@ -185,7 +185,7 @@ namespace DM550_NOLCD
                 ComboBox[] boxes = ChannelBoxes;
                 for (int i = 0; i < boxes.Length; i++) row.SubItems[6 + i].Text = boxes[i].Text;
                 string code = "";
-                for (int i = 0; i < 24; i++) code += CheckASCII(i < textMuteCode.Text.Length ? textMuteCode.Text[i] : '0').ToString("X");
+                for (int i = 0; i < 24; i++) code += HexValue(i < textMuteCode.Text.Length ? textMuteCode.Text[i] : '0').ToString("X");
                 row.SubItems[14].Text = code;
                 row.SubItems[15].Text = textCHName.Text;
                 row.SubItems[16].Text = cboxAMFM.Text;
@@ -221,7 +221,7 @@ namespace DM550_NOLCD
             int tmp = ListZoneno - TopListZoneno;
             int tmp1 = 0;
 
-            switch (GetOS.OSstm)
+            switch (GetOS.OSName)
             {
                 case "WindowsXP":
                     {
@@ -243,7 +243,7 @@ namespace DM550_NOLCD
             int tmp = ListFMCHno - TopListFMCHno;
             int tmp1 = 0;
 
-            switch (GetOS.OSstm)
+            switch (GetOS.OSName)
             {
                 case "WindowsXP":
                     {
@@ -268,7 +268,7 @@ namespace DM550_NOLCD
             int tmp = ListDTMFno - TopListDTMFno;
             int tmp1 = 0;
 
-            switch (GetOS.OSstm)
+            switch (GetOS.OSName)
             {
                 case "WindowsXP":
                     {
@@ -290,7 +290,7 @@ namespace DM550_NOLCD
             int tmp = ListTimeno - TopListTimeno;
             int tmp1 = 0;
 
-            switch (GetOS.OSstm)
+            switch (GetOS.OSName)
             {
                 case "WindowsXP":
                     {
@@ -1296,7 +1296,7 @@ namespace DM550_NOLCD
         /// <summary>
         /// Converts one hex digit to its value; any other character returns 15, the same as 'F'.
         /// </summary>
-        public byte CheckASCII(char asc)
+        public byte HexValue(char asc)
         {
             if ((asc >= '0') && (asc <= '9'))
                 return (byte)(asc - '0');
