@@ -83,19 +83,19 @@ namespace DM550_NOLCD
             // The editor sits on the selected row: the row offset from the top visible row times
             // the 23-pixel row height, plus a header offset that is 4 pixels smaller on Windows
             // XP. With Channelno 10 and Topchannelno 7, y = 24 + 3 * 23 = 93.
-            int tmp = Channelno - Topchannelno;
-            int tmp1 = 0;
+            int row = Channelno - Topchannelno;
+            int header = 0;
 
             switch (GetOS.OSName)
             {
                 case "WindowsXP":
                     {
-                        tmp1 = 20;
+                        header = 20;
                         break;
                     }
                 default:
                     {
-                        tmp1 = 24;
+                        header = 24;
                         break;
                     }
 
@@ -103,21 +103,21 @@ namespace DM550_NOLCD
 
             // Each left edge is the previous left plus its width (51 + 90 = 141, 141 + 60 = 201,
             // and so on), so these values must follow the list's column widths.
-            txtRxFreq.SetBounds(51, tmp1 + tmp * 23, 90, 24);
-            cboxRxSub.SetBounds(141, tmp1 + tmp * 23, 60, 23);
-            txtTxFreq.SetBounds(201, tmp1 + tmp * 23, 90, 24);
-            cboxTxSub.SetBounds(291, tmp1 + tmp * 23, 60, 23);
-            cboxPower.SetBounds(351, tmp1 + tmp * 23, 50, 23);
-            cboxBand.SetBounds(401, tmp1 + tmp * 23, 50, 23);
-            cboxScan.SetBounds(451, tmp1 + tmp * 23, 50, 23);
-            cboxTXPriority.SetBounds(501, tmp1 + tmp * 23, 80, 23);
-            cboxScramble.SetBounds(581, tmp1 + tmp * 23, 50, 23);
-            cboxTailTone.SetBounds(631, tmp1 + tmp * 23, 50, 23);
-            cboxTOT.SetBounds(681, tmp1 + tmp * 23, 50, 23);
-            cboxCTDCSelet.SetBounds(731, tmp1 + tmp * 23, 80, 23);
-            textMuteCode.SetBounds(811, tmp1 + tmp * 23, 110, 24);
-            textCHName.SetBounds(921, tmp1 + tmp * 23, 112, 24);
-            cboxAMFM.SetBounds(1033, tmp1 + tmp * 23, 50, 23);
+            txtRxFreq.SetBounds(51, header + row * 23, 90, 24);
+            cboxRxSub.SetBounds(141, header + row * 23, 60, 23);
+            txtTxFreq.SetBounds(201, header + row * 23, 90, 24);
+            cboxTxSub.SetBounds(291, header + row * 23, 60, 23);
+            cboxPower.SetBounds(351, header + row * 23, 50, 23);
+            cboxBand.SetBounds(401, header + row * 23, 50, 23);
+            cboxScan.SetBounds(451, header + row * 23, 50, 23);
+            cboxTXPriority.SetBounds(501, header + row * 23, 80, 23);
+            cboxScramble.SetBounds(581, header + row * 23, 50, 23);
+            cboxTailTone.SetBounds(631, header + row * 23, 50, 23);
+            cboxTOT.SetBounds(681, header + row * 23, 50, 23);
+            cboxCTDCSelet.SetBounds(731, header + row * 23, 80, 23);
+            textMuteCode.SetBounds(811, header + row * 23, 110, 24);
+            textCHName.SetBounds(921, header + row * 23, 112, 24);
+            cboxAMFM.SetBounds(1033, header + row * 23, 50, 23);
         }
 
         // The row whose editors are open, -1 when none.
@@ -218,99 +218,99 @@ namespace DM550_NOLCD
         public void PositionZoneControl()
         {
             // The same row arithmetic as PositionControl, with this list's own header offset.
-            int tmp = ListZoneno - TopListZoneno;
-            int tmp1 = 0;
+            int row = ListZoneno - TopListZoneno;
+            int header = 0;
 
             switch (GetOS.OSName)
             {
                 case "WindowsXP":
                     {
-                        tmp1 = 45;
+                        header = 45;
                         break;
                     }
                 default:
                     {
-                        tmp1 = 49;
+                        header = 49;
                         break;
                     }
 
             }
-            textZoneName.SetBounds(96, tmp1 + tmp * 23, 161, 24);
+            textZoneName.SetBounds(96, header + row * 23, 161, 24);
         }
 
         public void PositionFMControl()
         {
-            int tmp = ListFMCHno - TopListFMCHno;
-            int tmp1 = 0;
+            int row = ListFMCHno - TopListFMCHno;
+            int header = 0;
 
             switch (GetOS.OSName)
             {
                 case "WindowsXP":
                     {
-                        tmp1 = 46;
+                        header = 46;
                         break;
                     }
                 default: 
                     {
-                        tmp1 = 50;
+                        header = 50;
                         break;
                     }
 
             }
-            numFMFreq.SetBounds(131, tmp1 + tmp * 23, 120, 23);
-            numSWFreq.SetBounds(251, tmp1 + tmp * 23, 120, 23);
-            numMWFreq.SetBounds(371, tmp1 + tmp * 23, 120, 23);
-            numLWFreq.SetBounds(491, tmp1 + tmp * 23, 120, 23);
+            numFMFreq.SetBounds(131, header + row * 23, 120, 23);
+            numSWFreq.SetBounds(251, header + row * 23, 120, 23);
+            numMWFreq.SetBounds(371, header + row * 23, 120, 23);
+            numLWFreq.SetBounds(491, header + row * 23, 120, 23);
         }
 
         public void PositionDTMFControl()
         {
-            int tmp = ListDTMFno - TopListDTMFno;
-            int tmp1 = 0;
+            int row = ListDTMFno - TopListDTMFno;
+            int header = 0;
 
             switch (GetOS.OSName)
             {
                 case "WindowsXP":
                     {
-                        tmp1 = 44;
+                        header = 44;
                         break;
                     }
                 default:
                     {
-                        tmp1 = 48;
+                        header = 48;
                         break;
                     }
 
             }
-            txtDTMFCode.SetBounds(286, tmp1 + tmp * 23, 339, 24);
+            txtDTMFCode.SetBounds(286, header + row * 23, 339, 24);
         }
 
         public void PositionTimeControl()
         {
-            int tmp = ListTimeno - TopListTimeno;
-            int tmp1 = 0;
+            int row = ListTimeno - TopListTimeno;
+            int header = 0;
 
             switch (GetOS.OSName)
             {
                 case "WindowsXP":
                     {
-                        tmp1 = 40;
+                        header = 40;
                         break;
                     }
                 default:
                     {
-                        tmp1 = 44;
+                        header = 44;
                         break;
                     }
 
             }
 
-            numTYear.SetBounds(55, tmp1 + tmp * 23, 40, 23);
-            numTMonth.SetBounds(90, tmp1 + tmp * 23, 40, 23);
-            numTDay.SetBounds(125, tmp1 + tmp * 23, 40, 23);
-            numTHour.SetBounds(160, tmp1 + tmp * 23, 40, 23);
-            numTMin.SetBounds(195, tmp1 + tmp * 23, 40, 23);
-            txtTime.SetBounds(231, tmp1 + tmp * 23, 262, 24);
+            numTYear.SetBounds(55, header + row * 23, 40, 23);
+            numTMonth.SetBounds(90, header + row * 23, 40, 23);
+            numTDay.SetBounds(125, header + row * 23, 40, 23);
+            numTHour.SetBounds(160, header + row * 23, 40, 23);
+            numTMin.SetBounds(195, header + row * 23, 40, 23);
+            txtTime.SetBounds(231, header + row * 23, 262, 24);
         }
 
         // The FM, DTMF and timed-message rows whose editors are open, -1 when none.
@@ -583,7 +583,7 @@ namespace DM550_NOLCD
         public void SetChInfo(int chno)
         {
             int temp = 0;
-            byte[] bcs = new byte[2];
+            byte[] subaudio = new byte[2];
             // Each channel is a 48-byte record, and byte 2 equal to 0x01 marks it as in use. Any
             // other value blanks the row.
             if (bufAll[chno * 48 + 2] != 0x01)
@@ -611,13 +611,13 @@ namespace DM550_NOLCD
                 temp = temp + bufAll[chno * 48 + 10];
                 listChannel.Items[chno].SubItems[4].Text = (temp / 100000).ToString() + "." + (temp % 100000).ToString("00000");
                 //Rx CTCSS/DQS
-                bcs[0] = bufAll[chno * 48 + 5];
-                bcs[1] = bufAll[chno * 48 + 4];
-                listChannel.Items[chno].SubItems[3].Text = SetSubaudio(bcs);
+                subaudio[0] = bufAll[chno * 48 + 5];
+                subaudio[1] = bufAll[chno * 48 + 4];
+                listChannel.Items[chno].SubItems[3].Text = SetSubaudio(subaudio);
                 //Tx CTCSS/DQS
-                bcs[0] = bufAll[chno * 48 + 15];
-                bcs[1] = bufAll[chno * 48 + 14];
-                listChannel.Items[chno].SubItems[5].Text = SetSubaudio(bcs);
+                subaudio[0] = bufAll[chno * 48 + 15];
+                subaudio[1] = bufAll[chno * 48 + 14];
+                listChannel.Items[chno].SubItems[5].Text = SetSubaudio(subaudio);
                 //Power
                 temp = bufAll[chno * 48 + 16];
                 // Each field byte is used directly as an item index, so the item order of every
