@@ -237,7 +237,7 @@ namespace DM550_NOLCD
                         bufSend[0] = 0x52;
                         bufSend[1] = 0;
                         bufSend[2] = 8;
-                        bufSend[3] = (byte)((Convert.ToInt32(bufSend[0]) + Convert.ToInt32(bufSend[1]) + Convert.ToInt32(bufSend[2])) & 0xFF);
+                        bufSend[3] = (byte)((bufSend[0] + bufSend[1] + bufSend[2]) & 0xFF);
                         ASKLenth = 0x404;
                         Comm.ReceivedBytesThreshold = 0x404;
                         Comm.Write(bufSend, 0, 4);
@@ -287,7 +287,7 @@ namespace DM550_NOLCD
                             bufSend[0] = 0x52;
                             bufSend[1] = (byte)((addrFlash >> 8) & 0xFF);
                             bufSend[2] = (byte)((addrFlash >> 0) & 0xFF);
-                            bufSend[3] = (byte)((Convert.ToInt32(bufSend[0]) + Convert.ToInt32(bufSend[1]) + Convert.ToInt32(bufSend[2])) & 0xFF);
+                            bufSend[3] = (byte)((bufSend[0] + bufSend[1] + bufSend[2]) & 0xFF);
                             ASKLenth = 0x404;
                             Comm.ReceivedBytesThreshold = 0x404;
                             Comm.Write(bufSend, 0, 4);
@@ -359,7 +359,7 @@ namespace DM550_NOLCD
                         bufSend[0] = 0x52;
                         bufSend[1] = (byte)((addrFlash >> 8) & 0xFF);
                         bufSend[2] = (byte)((addrFlash >> 0) & 0xFF);
-                        bufSend[3] = (byte)((Convert.ToInt32(bufSend[0]) + Convert.ToInt32(bufSend[1]) + Convert.ToInt32(bufSend[2])) & 0xFF);
+                        bufSend[3] = (byte)((bufSend[0] + bufSend[1] + bufSend[2]) & 0xFF);
                         ASKLenth = 0x404;
                         Comm.ReceivedBytesThreshold = 0x404;
                         Comm.Write(bufSend, 0, 4);
@@ -525,7 +525,7 @@ namespace DM550_NOLCD
                                 bufSend[0] = 0x52;
                                 bufSend[1] = 0;
                                 bufSend[2] = 8;
-                                bufSend[3] = (byte)(Convert.ToInt32(bufSend[0]) + Convert.ToInt32(bufSend[1]) + Convert.ToInt32(bufSend[2]) & 0xFF);
+                                bufSend[3] = (byte)(bufSend[0] + bufSend[1] + bufSend[2] & 0xFF);
                                 ASKLenth = 0x404;
                                 Comm.ReceivedBytesThreshold = 0x404;
                                 Comm.Write(bufSend, 0, 4);

@@ -625,20 +625,20 @@ namespace DM550_NOLCD
                 // throws.
                 listChannel.Items[chno].SubItems[6].Text = cboxPower.Items[temp].ToString();
                 //Bandwidth
-                listChannel.Items[chno].SubItems[7].Text = cboxBand.Items[(int)bufAll[chno * 48 + 3]].ToString();
+                listChannel.Items[chno].SubItems[7].Text = cboxBand.Items[bufAll[chno * 48 + 3]].ToString();
                 //SCAN
                 temp = (bufAll[chno * 48 + 19] >> 7) & 0x01;
                 listChannel.Items[chno].SubItems[8].Text = cboxScan.Items[temp].ToString();
                 //TX PRIOR
-                listChannel.Items[chno].SubItems[9].Text = cboxTXPriority.Items[(int)(bufAll[chno * 48 + 17])].ToString();
+                listChannel.Items[chno].SubItems[9].Text = cboxTXPriority.Items[bufAll[chno * 48 + 17]].ToString();
                 //Scramble
-                listChannel.Items[chno].SubItems[10].Text = cboxScramble.Items[(int)(bufAll[chno * 48 + 19] & 0x0f)].ToString();
+                listChannel.Items[chno].SubItems[10].Text = cboxScramble.Items[bufAll[chno * 48 + 19] & 0x0f].ToString();
                 //Tail Tone
-                listChannel.Items[chno].SubItems[11].Text = cboxTailTone.Items[(int)((bufAll[chno * 48 + 19] >> 4) & 0x07)].ToString();
+                listChannel.Items[chno].SubItems[11].Text = cboxTailTone.Items[(bufAll[chno * 48 + 19] >> 4) & 0x07].ToString();
                 //TOT  
-                listChannel.Items[chno].SubItems[12].Text = cboxTOT.Items[(int)(bufAll[chno * 48 + 18] & 0x1f)].ToString();
+                listChannel.Items[chno].SubItems[12].Text = cboxTOT.Items[bufAll[chno * 48 + 18] & 0x1f].ToString();
                 //CTCSS/DCS Select
-                listChannel.Items[chno].SubItems[13].Text = cboxCTDCSelet.Items[(int)((bufAll[chno * 48 + 18] >> 5) & 0x07)].ToString();
+                listChannel.Items[chno].SubItems[13].Text = cboxCTDCSelet.Items[(bufAll[chno * 48 + 18] >> 5) & 0x07].ToString();
                 //Mute Code
                 String strmutecode = "";
                 // The mute code is three little-endian 32-bit words at offsets 20 to 31. Each
