@@ -461,41 +461,33 @@ namespace DM550_NOLCD
         //亚音转换成显示格式
         public string SubaudioToList(string s)
         {
-            string temp;
             if (s[0] == 'D')
             {
-                temp = s;
-                return temp;
+                return s;
             }
 
             if (s.Length == 2)
             {
-                temp = s + ".0";
-                return temp;
+                return s + ".0";
             }
             if (s.Length == 3)
             {
                 if (s[2] == '.')
                 {
-                    temp = s + "0";
-                    return temp;
+                    return s + "0";
                 }
-                temp = s + ".0";
-                return temp;
+                return s + ".0";
             }
             if (s.Length == 4)
             {
                 if (s[3] == '.')        //xxx.       s[3] == '.'
                 {
-                    temp = s + "0";         //xxx.0
-                    return temp;
+                    return s + "0";         //xxx.0
                 }
 
-                temp = s;
-                return temp;
+                return s;
             }
-            temp = s;
-            return temp;
+            return s;
         }
 
         //把亚音存成数据格式
